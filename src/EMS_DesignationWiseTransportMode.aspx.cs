@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using AjaxControlToolkit;
-using MiviVik;
+using CeaseFireLibrary;
 
 public partial class EMS_DesignationWiseTransportMode : System.Web.UI.Page
 {

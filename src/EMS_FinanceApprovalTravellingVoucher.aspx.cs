@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data;
-using TellaVexLibrary;
+using CeaseFireLibrary;
 
 
 public partial class EMS_FinanceApprovalTravellingVoucher : System.Web.UI.Page

@@ -1,0 +1,19 @@
+public partial class EMS_DesignationWiseTransportMode
+{
+    protected global::Message MessageBox;
+    protected global::System.Web.UI.WebControls.Label lblheader;
+    protected global::System.Web.UI.WebControls.TextBox txtDesignationName;
+    protected global::System.Web.UI.HtmlControls.HtmlInputButton htmlProcess;
+    protected global::System.Web.UI.WebControls.Button btnCancel2;
+    protected global::System.Web.UI.WebControls.GridView grdTransportMode;
+    protected global::System.Web.UI.HtmlControls.HtmlInputButton htmlSave;
+    protected global::System.Web.UI.HtmlControls.HtmlInputButton htmlUpdate;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl buttonGroup;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl cardInput;
+    protected global::System.Web.UI.WebControls.Label lblheader2;
+    protected global::System.Web.UI.WebControls.TextBox txtSearch;
+    protected global::System.Web.UI.WebControls.Button btnSearch;
+    protected global::System.Web.UI.WebControls.LinkButton lnkExport;
+    protected global::System.Web.UI.WebControls.GridView grdMasterView;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl cardList;
+}

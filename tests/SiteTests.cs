@@ -1,0 +1,68 @@
+namespace Tests;
+
+public class SiteTests
+{
+    /// <summary>Signs in by employee code on the stand-in sign-in page.</summary>
+    public static Browser SignIn(string code)
+    {
+        var b = new Browser();
+        b.Get("/LogIn.aspx");
+        b.Post("btnSignIn", ("txtEmployeeCode", code));
+        return b;
+    }
+
+    public static string Message(Browser b) => b.Text("MessageBox_divMessage");
+
+    [Fact]
+    public void SignInShowsTheMenuAndRefusesAnUnknownCode()
+    {
+        using var b = SignIn("E001");
+        Assert.Contains("E001 - ANIL KUMAR", b.Text("lblEmployee"));
+        Assert.Contains("href='EMS_PurposeMaster.aspx'", b.Html);
+
+        using var stranger = SignIn("X999");
+        Assert.Equal("Please Check Employee Code !", Message(stranger));
+        Assert.DoesNotContain("EMS_PurposeMaster.aspx", stranger.Html);
+    }
+
+    [Fact]
+    public void APageWithoutSessionGoesToSignIn()
+    {
+        using var b = new Browser();
+        b.Get("/EMS_PurposeMaster.aspx");
+        Assert.EndsWith("/LogIn.aspx", b.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public void PurposeMasterAddsSearchesEditsAndExports()
+    {
+        using var b = SignIn("E001");
+        b.Get("/EMS_PurposeMaster.aspx");
+        b.Post("btnAdd");
+        b.Post("btnSave", ("txtPurpose", ""));
+        Assert.Equal("Please Enter Purpose !", Message(b));
+        b.Post("btnSave", ("txtPurpose", "Site survey"));
+        Assert.Equal("Record added successfully !", Message(b));
+        b.Post("btnAdd");
+        b.Post("btnSave", ("txtPurpose", "Training"));
+        var purposes = b.Rows("grdMasterView").Select(r => r[2]).ToList();
+        Assert.Contains("SITE SURVEY", purposes);
+        Assert.Contains("TRAINING", purposes);
+
+        b.Post("btnSearch", ("txtSearch", "TRA"));
+        var found = b.Rows("grdMasterView").Skip(1).ToList();
+        Assert.Equal(["TRAINING", "Yes"], found.Single().Skip(2));
+
+        b.PostBack(b.PostBackTargets("lnkUpdate").Single());
+        Assert.Equal("TRAINING", b.Value("txtPurpose"));
+        b.Post("btnUpdate", ("txtPurpose", "Training course"), ("chkIsActive", null));
+        Assert.Equal("Record updated successfully !", Message(b));
+
+        b.Post("btnSearch", ("txtSearch", ""));
+        var rows = b.Rows("grdMasterView");
+        Assert.Contains(rows, r => r[2] == "TRAINING COURSE" && r[3] == "No");
+        b.PostBack("lnkExport");
+        Assert.Contains("<td>TRAINING COURSE</td>", b.Html);
+        Assert.Contains("<td>SITE SURVEY</td>", b.Html);
+    }
+}
