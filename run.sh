@@ -3,8 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
-RUN=${EMS_RUN_DIR:-/tmp/ems-run}
 PORT=${EMS_PORT:-8080}
+RUN=${EMS_RUN_DIR:-/tmp/ems-run-$PORT}
 FCGI_PORT=${EMS_FCGI_PORT:-9000}
 DB=${EMS_DB:-ems}
 URL=http://127.0.0.1:$PORT
