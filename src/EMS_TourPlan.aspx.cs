@@ -295,6 +295,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
                     cfTransaction.Commit();
                     ClearControl();
                     DisableEnable(true);
+                    GetData();
                     FillMasterGridView();
                     Card(true);
                     MessageBox.Show(Message.MessageType.Information, "Tour Plan Number: <b>" + number + " </b>is generated successfully !");
