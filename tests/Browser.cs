@@ -26,9 +26,13 @@ public class Browser : IDisposable
 
     /// <summary>Clicks <paramref name="button"/> with a file in the file input <paramref name="fieldName"/>, as multipart.</summary>
     public string Upload(string button, string fieldName, string fileName, byte[] bytes, params (string Name, string Value)[] fields) =>
-        Submit(button, (fieldName, fileName, bytes), fields);
+        Submit(button, [(fieldName, fileName, bytes)], fields);
 
-    string Submit(string button, (string Field, string Name, byte[] Bytes)? file, (string Name, string Value)[] fields)
+    /// <summary>Clicks <paramref name="button"/> with a file in each of several file inputs, as multipart.</summary>
+    public string Upload(string button, (string Field, string Name, byte[] Bytes)[] files, params (string Name, string Value)[] fields) =>
+        Submit(button, files, fields);
+
+    string Submit(string button, (string Field, string Name, byte[] Bytes)[] files, (string Name, string Value)[] fields)
     {
         var form = Fields();
         form["__EVENTTARGET"] = form["__EVENTARGUMENT"] = "";
@@ -43,11 +47,11 @@ public class Browser : IDisposable
         }
         var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", O).Groups[1].Value);
         var req = new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action));
-        if (file is { } f)
+        if (files != null)
         {
             var mp = new MultipartFormDataContent();
             foreach (var (k, v) in form) mp.Add(new StringContent(v), k);
-            mp.Add(new ByteArrayContent(f.Bytes), NameOf(f.Field), f.Name);
+            foreach (var f in files) mp.Add(new ByteArrayContent(f.Bytes), NameOf(f.Field), f.Name);
             req.Content = mp;
         }
         else req.Content = new FormUrlEncodedContent(form);
