@@ -128,19 +128,20 @@ namespace CeaseFireLibrary
         #endregion
 
         #region Conveyance voucher
-        private const string kConveyanceLines = "select s.ConveyanceVoucherSummaryID, d.ConveyanceVoucherDetailID, " + kEmployeeName + ", "
+        private const string kConveyanceLines = "select s.ConveyanceVoucherSummaryID as \"ConveyanceVoucherSummaryID\", "
+            + "d.ConveyanceVoucherDetailID as \"ConveyanceVoucherDetailID\", " + kEmployeeName + ", "
             + "to_char(d.Date, 'DD/MM/YYYY') as \"Date\", d.StartPoint as \"Start Point\", d.EndPoint as \"End Point\", c.CityName as \"City\", "
             + "d.FromPlace as \"From Place\", d.ToPlace as \"To Place\", d.PurposeOfVisit as \"Purpose Of Visit\", t.TransportModeName as \"Transport Mode\", "
             + "d.TotalKm as \"Total Km\", d.Less as \"Less Km\", d.RatePerKm as \"Rate Per Km\", d.NetKmPayable as \"Net Km Payable\", "
-            + "d.AmountClaimed as \"Amount Claimed\", d.UserClaimed, d.ReportingApproveAmount, d.FinanceApproveAmount, d.BillNo as \"Bill No\", "
-            + "d.BillAmount as \"Bill Amount\", d.Remarks as \"Remarks\" "
+            + "d.AmountClaimed as \"Amount Claimed\", d.UserClaimed as \"UserClaimed\", d.ReportingApproveAmount as \"ReportingApproveAmount\", "
+            + "d.FinanceApproveAmount as \"FinanceApproveAmount\", d.BillNo as \"Bill No\", d.BillAmount as \"Bill Amount\", d.Remarks as \"Remarks\" "
             + "from EMS_ConveyanceVoucherSummary s join EMS_ConveyanceVoucherDetail d on d.ConveyanceVoucherSummaryID = s.ConveyanceVoucherSummaryID "
             + "join Employee e on e.EmployeeID = s.EmployeeID left join City c on c.CityID = d.CityID "
             + "left join EMS_TransportModeMaster t on t.TransportModeID = d.TransportModeID ";
 
-        private const string kConveyanceSummaries = "select s.ConveyanceVoucherSummaryID, s.ConveyanceVoucherNo as \"Voucher No\", " + kEmployeeName + ", "
-            + "to_char(s.ModifiedOn, 'DD/MM/YYYY') as \"Date\", (select sum(d.UserClaimed) from EMS_ConveyanceVoucherDetail d "
-            + "where d.ConveyanceVoucherSummaryID = s.ConveyanceVoucherSummaryID) as \"Amount\" "
+        private const string kConveyanceSummaries = "select s.ConveyanceVoucherSummaryID as \"ConveyanceVoucherSummaryID\", "
+            + "s.ConveyanceVoucherNo as \"Voucher No\", " + kEmployeeName + ", to_char(s.ModifiedOn, 'DD/MM/YYYY') as \"Date\", "
+            + "(select sum(d.UserClaimed) from EMS_ConveyanceVoucherDetail d where d.ConveyanceVoucherSummaryID = s.ConveyanceVoucherSummaryID) as \"Amount\" "
             + "from EMS_ConveyanceVoucherSummary s join Employee e on e.EmployeeID = s.EmployeeID ";
 
         /// <summary>Lines of the employee's voucher that has no number yet.</summary>
