@@ -13,7 +13,8 @@
             Employee <asp:TextBox ID="txtEmployeeName" runat="server" />
             <asp:Button ID="btnEmpChange" runat="server" Text="OK" OnClick="btnEmpChange_Click" /><br />
             Start Point <asp:DropDownList ID="ddlStartPoint" runat="server"><asp:ListItem>Home</asp:ListItem><asp:ListItem>Office</asp:ListItem></asp:DropDownList>
-            End Point <asp:DropDownList ID="ddlEndPoint" runat="server" AutoPostBack="true" OnTextChanged="ddlEndPoint_TextChanged"><asp:ListItem>Home</asp:ListItem><asp:ListItem>Office</asp:ListItem></asp:DropDownList>
+            <%-- Mono's DropDownList never raises TextChanged: the handler is wired to SelectedIndexChanged --%>
+            End Point <asp:DropDownList ID="ddlEndPoint" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlEndPoint_TextChanged"><asp:ListItem>Home</asp:ListItem><asp:ListItem>Office</asp:ListItem></asp:DropDownList>
             Distance Between Office &amp; Home (Km) <asp:TextBox ID="txtDistanceBetweenOfficeHome" runat="server" /><br />
             Date <asp:TextBox ID="txtDate" runat="server" placeholder="dd/MM/yyyy" />
             City <asp:TextBox ID="txtCity" runat="server" />

@@ -38,6 +38,7 @@ public class ConveyanceTests
     {
         using var b = Claim("E003");
         b.PostBack("ddlEndPoint", ("ddlEndPoint", "Office"));
+        Assert.Equal("0.00", b.Value("txtDistanceBetweenOfficeHome"));
         b.Post("btnADD", [.. Line("0002 - BIKE", "10"), ("txtDistanceBetweenOfficeHome", "4")]);
         Assert.Equal("Record added successfully !", Message(b));
         b.Post("btnTransportModeChange", Line("0001", "12"));
