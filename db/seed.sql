@@ -42,3 +42,6 @@ insert into Menu select md5(p)::uuid, p || '.aspx', m, 'EXPENSE MANAGEMENT' from
  ('EMS_TravellingVoucher', 'TRAVELLING VOUCHER'), ('ApprovalTravellingVoucher', 'APPROVAL TRAVELLING VOUCHER'),
  ('EMS_FinanceApprovalTravellingVoucher', 'FINANCE APPROVAL TRAVELLING VOUCHER'), ('EMS_TourPlan', 'TOUR PLAN'),
  ('EMS_TravelDesk', 'TRAVEL DESK'), ('EMS_ReImbursementClaim', 'RE-IMBURSEMENT CLAIM')) as t(p, m);
+
+-- Issue 3 (master pages): a head that only the reimbursement master test edits.
+insert into EMS_ReImbursementMaster values ('70000000-0000-0000-0000-000000000301', 'MISC', 'MISCELLANEOUS', true);

@@ -413,6 +413,7 @@ public partial class EMS_DesignationWiseTransportMode : System.Web.UI.Page
                     // remain, and ticked ones would appear twice.
                     TransactionManager.DeleteDesignationWiseTranspostMode(designationID, dbTrans);
                     TransactionManager.SaveThroughSQLBulkCopy(dtDesignationWiseTranspostMode, "EMS_DesignationWiseTranspostModeMaster", dbTrans);
+                    dbTrans.Commit();
                     MessageBox.Show(Message.MessageType.Information, "Record Update Successfully !");
                     ClearControl();
                     this.SetCtrlFocus();
