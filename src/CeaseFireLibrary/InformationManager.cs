@@ -99,7 +99,7 @@ namespace CeaseFireLibrary
         #region Reimbursement
         public static DataSet GetEmployeeWiseReImbursementHead(Guid employeeID, Guid officeID, bool isHeadOffice)
         {
-            return Db.Query("select w.EmployeeWiseHeadID, " + kEmployeeName + ", h.HeadCode as \"Head Code\", h.HeadName as \"Head Name\", w.Amount as \"Amount\" "
+            return Db.Query("select " + kEmployeeName + ", h.HeadCode as \"Head Code\", h.HeadName as \"Head Name\", w.Amount as \"Amount\" "
                 + "from EMS_EmployeeWiseReImbursementHead w join Employee e on e.EmployeeID = w.EmployeeID join EMS_ReImbursementMaster h on h.HeadID = w.HeadID "
                 + "where" + kOfficeScope + "order by e.EmployeeCode, h.HeadCode", employeeID, officeID, isHeadOffice);
         }
