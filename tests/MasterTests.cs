@@ -117,15 +117,15 @@ public class MasterTests
     {
         using var branch = SiteTests.SignIn("E005");
         branch.Get("/EmployeeWiseReImbursementHeads.aspx");
-        Assert.All(branch.Rows("grdMasterView").Skip(1), r => Assert.Equal("E005 - SURESH RAO", r[2]));
+        Assert.All(branch.Rows("grdMasterView").Skip(1), r => Assert.Equal("E005 - SURESH RAO", r[1]));
 
         using var b = SiteTests.SignIn("E001");
         b.Get("/EmployeeWiseReImbursementHeads.aspx");
-        Assert.Contains(b.Rows("grdMasterView"), r => r[2] == "E005 - SURESH RAO");
+        Assert.Contains(b.Rows("grdMasterView"), r => r[1] == "E005 - SURESH RAO");
         b.Post("btnSearch", ("txtSearch", "MED"));
         var rows = b.Rows("grdMasterView").Skip(1).ToList();
-        Assert.Contains(rows, r => r[2] == "E003 - PRIYA NAIR");
-        Assert.All(rows, r => Assert.Equal(["MED", "MEDICAL", "15000"], r.Skip(3)));
+        Assert.Contains(rows, r => r[1] == "E003 - PRIYA NAIR");
+        Assert.All(rows, r => Assert.Equal(["MED", "MEDICAL", "15000"], r.Skip(2)));
         b.PostBack("lnkExport");
         Assert.Contains("<td>MEDICAL</td>", b.Html);
     }
