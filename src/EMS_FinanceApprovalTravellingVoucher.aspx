@@ -21,10 +21,10 @@
                     <asp:BoundField DataField="End Date" HeaderText="End Date" />
                     <asp:BoundField DataField="Remarks" HeaderText="Remarks" />
                     <asp:TemplateField HeaderText="Reporting Approve Amount"><ItemTemplate>
-                        <asp:Label ID="lblReportingApproveAmount" runat="server" Text='<%# Eval("ReportingApproveAmount") %>' />
+                        <asp:Label ID="lblReportingApproveAmount" runat="server" Text='<%# Eval("Reporting Approve Amount") %>' />
                     </ItemTemplate></asp:TemplateField>
                     <asp:TemplateField HeaderText="Approve Amount"><ItemTemplate>
-                        <asp:TextBox ID="txtApproveAmount" runat="server" Text='<%# Eval("ReportingApproveAmount") %>' />
+                        <asp:TextBox ID="txtApproveAmount" runat="server" Text='<%# Eval("Reporting Approve Amount") %>' />
                     </ItemTemplate></asp:TemplateField>
                 </Columns>
             </asp:GridView>

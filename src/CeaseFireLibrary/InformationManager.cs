@@ -174,7 +174,8 @@ namespace CeaseFireLibrary
         #region Travelling voucher
         private const string kTravellingLines = "select s.TravellingVoucherSummaryID, d.TravellingVoucherDetailID, " + kEmployeeName + ", "
             + "h.HeadCode || ' - ' || h.HeadName as \"Expense Head\", to_char(d.ExpenseStartDate, 'DD/MM/YYYY') as \"Start Date\", "
-            + "to_char(d.ExpenseEndDate, 'DD/MM/YYYY') as \"End Date\", d.Amount, d.ReportingApproveAmount, d.FinanceApproveAmount, d.Remarks as \"Remarks\" "
+            + "to_char(d.ExpenseEndDate, 'DD/MM/YYYY') as \"End Date\", d.Amount as \"Amount\", d.ReportingApproveAmount as \"Reporting Approve Amount\", "
+            + "d.FinanceApproveAmount as \"Finance Approve Amount\", d.Remarks as \"Remarks\" "
             + "from EMS_TravellingVoucherSummary s join EMS_TravellingVoucherDetail d on d.TravellingVoucherSummaryID = s.TravellingVoucherSummaryID "
             + "join Employee e on e.EmployeeID = s.EmployeeID left join EMS_ReImbursementMaster h on h.HeadID = d.HeadID ";
 
