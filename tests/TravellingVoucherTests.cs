@@ -19,11 +19,14 @@ public class TravellingVoucherTests
         b.Upload("btnADD", "FileUpload", "bill.png", Png, ("txtExpenseHead", head), ("txtExpenseStartDate", Today),
             ("txtExpenseEndDate", end ?? Today), ("txtAmount", amount), ("txtRemarks", "Trip " + head));
 
+    /// <summary>Follows the link <paramref name="link"/> of the grid row that has a cell <paramref name="cell"/>.</summary>
+    static void Click(Browser b, string grid, string link, string cell) =>
+        b.PostBack(b.PostBackTargets(link)[b.Rows(grid).FindIndex(r => r.Contains(cell)) - 1]);
+
     static void Open(Browser b, string page, string voucherNo)
     {
         b.Get(page);
-        var row = b.Rows("grdMasterView").FindIndex(r => r.Contains(voucherNo));
-        b.PostBack(b.PostBackTargets("lnkUpdate")[row - 1]);
+        Click(b, "grdMasterView", "lnkUpdate", voucherNo);
     }
 
     [Fact]
@@ -34,13 +37,13 @@ public class TravellingVoucherTests
         Assert.Equal("Record added successfully !", SiteTests.Message(b));
         AddLine(b, "FUEL", "800");
         Assert.Equal(2, b.Rows("grdTransaction").Count - 1);
-        b.PostBack(b.PostBackTargets("lnkDelete")[1]);
+        Click(b, "grdTransaction", "lnkDelete", "FUEL - FUEL");
         Assert.Equal("Record deleted successfully !", SiteTests.Message(b));
         var line = b.Rows("grdTransaction").Skip(1).Single();
         Assert.Contains("MED - MEDICAL", line);
         Assert.Contains("E003 - PRIYA NAIR", line);
         b.Post("btnSave");
-        var no = System.Text.RegularExpressions.Regex.Match(SiteTests.Message(b), "EMS" + DateTime.Now.ToString("MMyy") + "HO\\d{4}").Value;
+        var no = System.Text.RegularExpressions.Regex.Match(SiteTests.Message(b), "EMS" + DateTime.Today.ToString("MMyy") + "HO\\d{4}").Value;
         Assert.NotEmpty(no);
         Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(no));
 
