@@ -119,9 +119,9 @@ namespace CeaseFireLibrary
 
         public static DataSet GetReImbursementClaim(Guid employeeID, Guid officeID, bool isHeadOffice)
         {
-            return Db.Query("select c.ReImbursementClaimID, " + kEmployeeName + ", c.MonthID as \"Month\", c.YearID as \"Year\", h.HeadName as \"Head Name\", "
+            return Db.Query("select c.ReImbursementClaimID as \"ReImbursementClaimID\", " + kEmployeeName + ", c.MonthID as \"Month\", c.YearID as \"Year\", h.HeadName as \"Head Name\", "
                 + "c.EligibleAmount as \"Eligible Amount\", c.BillNo as \"Bill No\", " + Day("c.BillDate", "Bill Date") + ", c.BillAmount as \"Bill Amount\", "
-                + "c.ClaimAmount as \"Claim Amount\", c.Remarks as \"Remarks\", c.HeadID, c.DocumentPath "
+                + "c.ClaimAmount as \"Claim Amount\", c.Remarks as \"Remarks\", c.HeadID as \"HeadID\", c.DocumentPath as \"Document Path\" "
                 + "from EMS_ReImbursementClaim c join Employee e on e.EmployeeID = c.EmployeeID join EMS_ReImbursementMaster h on h.HeadID = c.HeadID "
                 + "where" + kOfficeScope + "order by c.CreatedOn desc", employeeID, officeID, isHeadOffice);
         }
