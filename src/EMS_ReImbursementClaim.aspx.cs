@@ -285,7 +285,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
 
             int monthid = CeaseFireLibrary.GenericConversion.ConvertToInt32(ddlMonth.SelectedValue);
 
-            if (monthid >= CeaseFireLibrary.GenericConversion.ConvertToInt32(System.DateTime.Now.AddMonths(1).Month))
+            if (monthid > CeaseFireLibrary.GenericConversion.ConvertToInt32(System.DateTime.Now.Month))
             {
                 MessageBox.Show(Message.MessageType.RedAltWarning, "Please check Month !");
                 ddlMonth.Focus();
