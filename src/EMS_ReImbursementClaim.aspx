@@ -5,6 +5,7 @@
 <head runat="server"><title>Re-Imbursement Claim</title></head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
+        <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="false" />
         <a href="LogIn.aspx">Menu</a>
         <h3><asp:Label ID="lblheader" runat="server" /></h3>
         <asp:Label ID="lblheader2" runat="server" />

@@ -25,6 +25,8 @@ public class ReImbursementClaimTests
         b.Upload("btnSave", "fuBill", "bill.png", Png, [.. Bill("750"), ("txtRemarks", "eye test")]);
         Assert.Equal("SUCCESS", SiteTests.Message(b));
         Assert.Contains(b.Rows("grdMasterView"), r => r[2] == "E002 - RAVI SHARMA" && r[5] == "MEDICAL" && r[10] == "750" && r[11] == "EYE TEST");
+        b.PostBack(b.PostBackTargets("lbtnFilePath")[0]);
+        Assert.Matches("window.open\\('http://[^']*/Bills/[^']*bill.png'", b.Html);
         b.Post("btnAdd");
         Assert.Equal(balance - 750, decimal.Parse(b.Value("txtBalanceAmtAnnual")));
     }
