@@ -585,7 +585,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
 
             if (!string.IsNullOrEmpty(path))
             {
-                ClientScript.RegisterClientScriptBlock(this.Page.GetType(), Guid.NewGuid().ToString(), "window.open('" + HttpUtility.JavaScriptStringEncode(path) + "',520,300,'');", true);
+                ScriptManager.RegisterClientScriptBlock(this.Page, this.Page.GetType(), Guid.NewGuid().ToString(), "window.open('" + HttpUtility.JavaScriptStringEncode(path) + "',520,300,'');", true);
             }
         }
         catch (Exception Ex)
