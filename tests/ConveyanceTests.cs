@@ -28,8 +28,7 @@ public class ConveyanceTests
     static void Open(Browser b, string page, string number)
     {
         b.Get(page);
-        var row = b.Rows("grdMasterView").FindIndex(r => r.Contains(number));
-        b.PostBack(b.PostBackTargets("lnkUpdate")[row - 1]);
+        Click(b, "grdMasterView", "lnkUpdate", number);
         Assert.Equal("E003 - PRIYA NAIR", b.Value("txtEmployeeName"));
     }
 

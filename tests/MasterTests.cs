@@ -1,10 +1,9 @@
+using static Tests.SiteTests;
+
 namespace Tests;
 
 public class MasterTests
 {
-    static string Message(Browser b) => SiteTests.Message(b);
-    static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy");
-
     [Fact]
     public void TransportModeMasterAddsSearchesEditsAndExports()
     {

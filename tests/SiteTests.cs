@@ -13,6 +13,13 @@ public class SiteTests
 
     public static string Message(Browser b) => b.Text("MessageBox_divMessage");
 
+    /// <summary>A date <paramref name="days"/> from today, typed as the pages take it.</summary>
+    public static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy");
+
+    /// <summary>Follows the link <paramref name="link"/> of the grid row that has a cell <paramref name="cell"/>.</summary>
+    public static void Click(Browser b, string grid, string link, string cell) =>
+        b.PostBack(b.PostBackTargets(link)[b.Rows(grid).FindIndex(r => r.Contains(cell)) - 1]);
+
     [Fact]
     public void SignInShowsTheMenuAndRefusesAnUnknownCode()
     {

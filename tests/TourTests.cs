@@ -5,10 +5,8 @@ namespace Tests;
 
 public class TourTests
 {
-    static string D(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy");
-
-    static readonly (string, string)[] Tour = [("txtFromCity", "MUM - MUMBAI"), ("txtToCity", "DEL"), ("txtFromDate", D(0)),
-        ("txtToDate", D(2)), ("txtPurposeOfVisit", "CLIENT VISIT"), ("txtTransportMode", "0001 - BUS")];
+    static readonly (string, string)[] Tour = [("txtFromCity", "MUM - MUMBAI"), ("txtToCity", "DEL"), ("txtFromDate", Day(0)),
+        ("txtToDate", Day(2)), ("txtPurposeOfVisit", "CLIENT VISIT"), ("txtTransportMode", "0001 - BUS")];
 
     /// <summary>Signs in as <paramref name="code"/> and opens a tour plan for that employee.</summary>
     static Browser Open(string code)
@@ -26,7 +24,7 @@ public class TourTests
         b.Post("btnToDateChange", Tour);
         b.PostBack("chkIsNeedTravelDeskHelp", ("chkIsNeedTravelDeskHelp", "on"));
         b.PostBack("chkIsTravelDeskHotelBooking", ("chkIsTravelDeskHotelBooking", "on"));
-        b.Post("btnADD", [("txtTown", "DEL"), ("txtCheckInDate", D(checkIn)), ("txtCheckInTime", "12:00"), ("txtCheckOutDate", D(2))]);
+        b.Post("btnADD", [("txtTown", "DEL"), ("txtCheckInDate", Day(checkIn)), ("txtCheckInTime", "12:00"), ("txtCheckOutDate", Day(2))]);
     }
 
     static string SavePlan(Browser b)
@@ -54,7 +52,7 @@ public class TourTests
 
         AddHotelLine(b, 5);
         Assert.Equal("Check-In Date must be between From Date and To Date!", Message(b));
-        b.Post("btnCheckOutDateChange", ("txtCheckInDate", D(1)));
+        b.Post("btnCheckOutDateChange", ("txtCheckInDate", Day(1)));
         Assert.Contains("value=\"2\" name=\"txtNoOfDays\"", b.Html);
         AddHotelLine(b, 1);
         Assert.Equal(2, b.Rows("grdTransaction").Count - 1);
@@ -62,7 +60,7 @@ public class TourTests
         b.PostBack(b.PostBackTargets("lnkDelete")[b.Rows("grdTransaction").FindIndex(1, r => !r.Contains("DELHI")) - 1]);
         Assert.Equal("Record deleted successfully !", Message(b));
         var line = b.Rows("grdTransaction").Skip(1).Single();
-        Assert.Equal(["E003 - PRIYA NAIR", "MUM - MUMBAI", "DEL - DELHI", D(0), D(2), "3"], line.Skip(2).Take(6));
+        Assert.Equal(["E003 - PRIYA NAIR", "MUM - MUMBAI", "DEL - DELHI", Day(0), Day(2), "3"], line.Skip(2).Take(6));
         Assert.Contains("DELHI", line);
         Assert.Matches("^EMST\\d{4}HO\\d{4}$", SavePlan(b));
     }

@@ -1,3 +1,5 @@
+using static Tests.SiteTests;
+
 namespace Tests;
 
 public class TravellingVoucherTests
@@ -18,10 +20,6 @@ public class TravellingVoucherTests
     static string AddLine(Browser b, string head, string amount, string end = null) =>
         b.Upload("btnADD", "FileUpload", "bill.png", Png, ("txtExpenseHead", head), ("txtExpenseStartDate", Today),
             ("txtExpenseEndDate", end ?? Today), ("txtAmount", amount), ("txtRemarks", "Trip " + head));
-
-    /// <summary>Follows the link <paramref name="link"/> of the grid row that has a cell <paramref name="cell"/>.</summary>
-    static void Click(Browser b, string grid, string link, string cell) =>
-        b.PostBack(b.PostBackTargets(link)[b.Rows(grid).FindIndex(r => r.Contains(cell)) - 1]);
 
     static void Open(Browser b, string page, string voucherNo)
     {
