@@ -6,7 +6,6 @@ ROOT=$PWD
 PORT=${EMS_PORT:-8080}
 RUN=${EMS_RUN_DIR:-/tmp/ems-run-$PORT}
 FCGI_PORT=${EMS_FCGI_PORT:-9000}
-DB=${EMS_DB:-ems}
 URL=http://127.0.0.1:$PORT
 PKGS="mono-devel mono-fastcgi-server4 nginx-light postgresql libgdiplus libmono-system-web4.0-cil
  libmono-system-web-extensions4.0-cil libmono-system-drawing4.0-cil"
@@ -20,9 +19,9 @@ setup() {
   pg_ctlcluster 15 main status >/dev/null || pg_ctlcluster 15 main start
   [ "$(pg -tAc "select 1 from pg_roles where rolname = 'ems'")" = 1 ] ||
     pg -c "create role ems login password 'ems'"
-  pg -c "drop database if exists $DB with (force)" -c "create database $DB owner ems"
+  pg -c "drop database if exists ems with (force)" -c "create database ems owner ems"
   for f in db/schema.sql db/seed.sql; do
-    PGPASSWORD=ems psql -h 127.0.0.1 -U ems -d "$DB" -v ON_ERROR_STOP=1 -qX -f "$f"
+    PGPASSWORD=ems psql -h 127.0.0.1 -U ems -d ems -v ON_ERROR_STOP=1 -qX -f "$f"
   done
   dotnet build src -c Release -nologo -v q
 }

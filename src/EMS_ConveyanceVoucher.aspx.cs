@@ -297,6 +297,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
                     trans.Commit();
                     ClearControl();
                     DisableEnable(true);
+                    GetData();
                     FillMasterGridView();
                     Card(true);
                     MessageBox.Show(Message.MessageType.Information, "Conveyance Voucher Number: <b>" + finalConveyanceNumber + " </b>is generated successfully !");

@@ -54,6 +54,7 @@ public class ConveyanceTests
         b.Post("btnSave");
         var number = Regex.Match(Message(b), "EMS" + DateTime.Now.ToString("MMyy") + @"HO\d{4}").Value;
         Assert.Contains(number + " is generated successfully", Message(b));
+        Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(number));
 
         using var manager = SignIn("E002");
         Open(manager, "/EMS_ApprovalConveyanceVoucher.aspx", number);

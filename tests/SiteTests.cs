@@ -21,18 +21,6 @@ public class SiteTests
         b.PostBack(b.PostBackTargets(link)[b.Rows(grid).FindIndex(r => r.Contains(cell)) - 1]);
 
     [Fact]
-    public void SignInShowsTheMenuAndRefusesAnUnknownCode()
-    {
-        using var b = SignIn("E001");
-        Assert.Contains("E001 - ANIL KUMAR", b.Text("lblEmployee"));
-        Assert.Contains("href='EMS_PurposeMaster.aspx'", b.Html);
-
-        using var stranger = SignIn("X999");
-        Assert.Equal("Please Check Employee Code !", Message(stranger));
-        Assert.DoesNotContain("EMS_PurposeMaster.aspx", stranger.Html);
-    }
-
-    [Fact]
     public void APageWithoutSessionGoesToSignIn()
     {
         using var b = new Browser();

@@ -38,6 +38,9 @@ namespace CeaseFireLibrary
             response.ContentType = "application/vnd.ms-excel";
             response.AddHeader("Content-Disposition", "attachment; filename=" + fileName + ".xls");
             response.Write(html.ToString());
+            // Under Mono End() does not always stop the page, so the sheet is sent first and the rest suppressed.
+            response.Flush();
+            response.SuppressContent = true;
             response.End();
         }
     }
