@@ -5,32 +5,16 @@ namespace Tests;
 
 public class ConveyanceTests
 {
-    static readonly string Today = DateTime.Today.ToString("dd/MM/yyyy");
+    static readonly string Today = Day(0);
     static readonly byte[] Scan = [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A];
 
-    /// <summary>Opens the input card of the conveyance voucher and confirms the employee.</summary>
-    static Browser Claim(string code)
-    {
-        var b = SignIn(code);
-        b.Get("/EMS_ConveyanceVoucher.aspx");
-        b.Post("btnAddConveyance");
-        b.Post("btnEmpChange", ("txtEmployeeName", code));
-        return b;
-    }
+    static Browser Claim(string code) => OpenCard(code, "/EMS_ConveyanceVoucher.aspx", "btnAddConveyance");
 
     static (string, string)[] Line(string mode, string km, string date = null) =>
         [("txtDate", date ?? Today), ("txtCity", "MUM"), ("txtFromPlace", "Andheri"), ("txtToPlace", "Worli"),
          ("txtPurposeOfVisit", "CLIENT VISIT"), ("txtTransportMode", mode), ("txtTotalKm", km)];
 
     static (string, string)[] Bill => [("txtBillNo", "B-17"), ("txtBillDate", Today), ("txtBillAmount", "60")];
-
-    /// <summary>Opens, on an approval page, the voucher with this number.</summary>
-    static void Open(Browser b, string page, string number)
-    {
-        b.Get(page);
-        Click(b, "grdMasterView", "lnkUpdate", number);
-        Assert.Equal("E003 - PRIYA NAIR", b.Value("txtEmployeeName"));
-    }
 
     [Fact]
     public void VoucherIsClaimedNumberedAndApprovedByManagerAndFinance()
@@ -57,7 +41,8 @@ public class ConveyanceTests
         Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(number));
 
         using var manager = SignIn("E002");
-        Open(manager, "/EMS_ApprovalConveyanceVoucher.aspx", number);
+        OpenVoucher(manager, "/EMS_ApprovalConveyanceVoucher.aspx", number);
+        Assert.Equal("E003 - PRIYA NAIR", manager.Value("txtEmployeeName"));
         manager.Post("btnSave", ("txtApproveAmount", "61"));
         Assert.Equal("Approve Amount cannaot be grater then User Claimed !", Message(manager));
         manager.Post("btnSave", ("txtApproveAmount", "50"));
@@ -65,7 +50,8 @@ public class ConveyanceTests
         Assert.DoesNotContain(number, manager.Html);
 
         using var finance = SignIn("E004");
-        Open(finance, "/EMS_FinanceApprovalConveyanceVoucher.aspx", number);
+        OpenVoucher(finance, "/EMS_FinanceApprovalConveyanceVoucher.aspx", number);
+        Assert.Equal("E003 - PRIYA NAIR", finance.Value("txtEmployeeName"));
         finance.Post("btnSave", ("txtApproveAmount", "51"));
         Assert.Equal("Approve Amount cannaot be grater then Reporting Approve Amount !", Message(finance));
         finance.Post("btnSave", ("txtApproveAmount", "45"));
@@ -77,7 +63,7 @@ public class ConveyanceTests
     public void ClaimRefusesAFutureDateAMissingBillScanAndAScanThatIsNoImage()
     {
         using var b = Claim("E005");
-        b.Post("btnADD", Line("0002", "5", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy")));
+        b.Post("btnADD", Line("0002", "5", Day(1)));
         Assert.Equal("Date can not be greater than today date !", Message(b));
 
         b.Post("btnTransportModeChange", Line("0001", "5"));

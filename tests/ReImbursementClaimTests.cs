@@ -14,7 +14,7 @@ public class ReImbursementClaimTests
     }
 
     static (string, string)[] Bill(string claim) =>
-        [("txtBillNo", "INV-7"), ("txtBillDate", DateTime.Today.ToString("dd/MM/yyyy")), ("txtBillAmount", "1000"), ("txtClaimAmount", claim)];
+        [("txtBillNo", "INV-7"), ("txtBillDate", SiteTests.Day(0)), ("txtBillAmount", "1000"), ("txtClaimAmount", claim)];
 
     [Fact]
     public void AClaimIsSavedListedAndLowersTheBalance()

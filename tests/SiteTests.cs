@@ -20,6 +20,24 @@ public class SiteTests
     public static void Click(Browser b, string grid, string link, string cell) =>
         b.PostBack(b.PostBackTargets(link)[b.Rows(grid).FindIndex(r => r.Contains(cell)) - 1]);
 
+    /// <summary>Signs in as <paramref name="code"/>, opens the input card of <paramref name="page"/> with
+    /// <paramref name="add"/> and confirms that employee.</summary>
+    public static Browser OpenCard(string code, string page, string add)
+    {
+        var b = SignIn(code);
+        b.Get(page);
+        b.PostBack(add);
+        b.Post("btnEmpChange", ("txtEmployeeName", code));
+        return b;
+    }
+
+    /// <summary>Opens, on an approval page, the voucher with this number.</summary>
+    public static void OpenVoucher(Browser b, string page, string number)
+    {
+        b.Get(page);
+        Click(b, "grdMasterView", "lnkUpdate", number);
+    }
+
     [Fact]
     public void APageWithoutSessionGoesToSignIn()
     {

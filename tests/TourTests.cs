@@ -8,15 +8,7 @@ public class TourTests
     static readonly (string, string)[] Tour = [("txtFromCity", "MUM - MUMBAI"), ("txtToCity", "DEL"), ("txtFromDate", Day(0)),
         ("txtToDate", Day(2)), ("txtPurposeOfVisit", "CLIENT VISIT"), ("txtTransportMode", "0001 - BUS")];
 
-    /// <summary>Signs in as <paramref name="code"/> and opens a tour plan for that employee.</summary>
-    static Browser Open(string code)
-    {
-        var b = SignIn(code);
-        b.Get("/EMS_TourPlan.aspx");
-        b.PostBack("btnAddTour");
-        b.Post("btnEmpChange", ("txtEmployeeName", code));
-        return b;
-    }
+    static Browser Open(string code) => OpenCard(code, "/EMS_TourPlan.aspx", "btnAddTour");
 
     /// <summary>Adds a line with a hotel booking checked in <paramref name="checkIn"/> days from today.</summary>
     static void AddHotelLine(Browser b, int checkIn)

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using static Tests.SiteTests;
 
 namespace Tests;
@@ -5,62 +6,48 @@ namespace Tests;
 public class TravellingVoucherTests
 {
     static readonly byte[] Png = [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A];
-    static readonly string Today = DateTime.Today.ToString("dd/MM/yyyy");
+    static readonly string Today = Day(0);
 
-    /// <summary>Signs in, opens the voucher page, clicks Add and confirms the employee.</summary>
-    static Browser OpenDraft(string code)
-    {
-        var b = SiteTests.SignIn(code);
-        b.Get("/EMS_TravellingVoucher.aspx");
-        b.Post("btnAddTravelling");
-        b.Post("btnEmpChange", ("txtEmployeeName", code));
-        return b;
-    }
+    static Browser OpenDraft(string code) => OpenCard(code, "/EMS_TravellingVoucher.aspx", "btnAddTravelling");
 
     static string AddLine(Browser b, string head, string amount, string end = null) =>
         b.Upload("btnADD", "FileUpload", "bill.png", Png, ("txtExpenseHead", head), ("txtExpenseStartDate", Today),
             ("txtExpenseEndDate", end ?? Today), ("txtAmount", amount), ("txtRemarks", "Trip " + head));
-
-    static void Open(Browser b, string page, string voucherNo)
-    {
-        b.Get(page);
-        Click(b, "grdMasterView", "lnkUpdate", voucherNo);
-    }
 
     [Fact]
     public void VoucherIsNumberedThenApprovedWithinLimitsByReportingPersonAndFinance()
     {
         using var b = OpenDraft("E003");
         AddLine(b, "MED - MEDICAL", "1500");
-        Assert.Equal("Record added successfully !", SiteTests.Message(b));
+        Assert.Equal("Record added successfully !", Message(b));
         AddLine(b, "FUEL", "800");
         Assert.Equal(2, b.Rows("grdTransaction").Count - 1);
         Click(b, "grdTransaction", "lnkDelete", "FUEL - FUEL");
-        Assert.Equal("Record deleted successfully !", SiteTests.Message(b));
+        Assert.Equal("Record deleted successfully !", Message(b));
         var line = b.Rows("grdTransaction").Skip(1).Single();
         Assert.Contains("MED - MEDICAL", line);
         Assert.Contains("E003 - PRIYA NAIR", line);
         b.Post("btnSave");
-        var no = System.Text.RegularExpressions.Regex.Match(SiteTests.Message(b), "EMS" + DateTime.Today.ToString("MMyy") + "HO\\d{4}").Value;
+        var no = Regex.Match(Message(b), "EMS" + DateTime.Today.ToString("MMyy") + "HO\\d{4}").Value;
         Assert.NotEmpty(no);
         Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(no));
 
-        using var manager = SiteTests.SignIn("E002");
-        Open(manager, "/ApprovalTravellingVoucher.aspx", no);
+        using var manager = SignIn("E002");
+        OpenVoucher(manager, "/ApprovalTravellingVoucher.aspx", no);
         Assert.Equal("E003 - PRIYA NAIR", manager.Value("txtEmployeeName"));
         manager.Post("btnSave", ("txtApproveAmount", "1500.01"));
-        Assert.Equal("Approve Amount cannaot be grater then Amount !", SiteTests.Message(manager));
+        Assert.Equal("Approve Amount cannaot be grater then Amount !", Message(manager));
         manager.Post("btnSave", ("txtApproveAmount", "1200"));
-        Assert.Equal("SUCCESS", SiteTests.Message(manager));
+        Assert.Equal("SUCCESS", Message(manager));
         Assert.DoesNotContain(manager.Rows("grdMasterView"), r => r.Contains(no));
 
-        using var finance = SiteTests.SignIn("E004");
-        Open(finance, "/EMS_FinanceApprovalTravellingVoucher.aspx", no);
+        using var finance = SignIn("E004");
+        OpenVoucher(finance, "/EMS_FinanceApprovalTravellingVoucher.aspx", no);
         Assert.Equal("1200", finance.Value("txtApproveAmount"));
         finance.Post("btnSave", ("txtApproveAmount", "1300"));
-        Assert.Equal("Approve Amount cannaot be grater then Reporting Approve Amount !", SiteTests.Message(finance));
+        Assert.Equal("Approve Amount cannaot be grater then Reporting Approve Amount !", Message(finance));
         finance.Post("btnSave", ("txtApproveAmount", "1000"));
-        Assert.Equal("SUCCESS", SiteTests.Message(finance));
+        Assert.Equal("SUCCESS", Message(finance));
         Assert.DoesNotContain(finance.Rows("grdMasterView"), r => r.Contains(no));
     }
 
@@ -70,9 +57,9 @@ public class TravellingVoucherTests
         using var b = OpenDraft("E005");
         b.Post("btnADD", ("txtExpenseHead", "TEL"), ("txtExpenseStartDate", Today), ("txtExpenseEndDate", Today),
             ("txtAmount", "300"), ("txtRemarks", "Calls"));
-        Assert.Equal("Please Upload Attachment Copy !", SiteTests.Message(b));
-        AddLine(b, "TEL", "300", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"));
-        Assert.Equal("Start Date must be greater then End Date !", SiteTests.Message(b));
+        Assert.Equal("Please Upload Attachment Copy !", Message(b));
+        AddLine(b, "TEL", "300", Day(-1));
+        Assert.Equal("Start Date must be greater then End Date !", Message(b));
         Assert.Empty(b.Rows("grdTransaction"));
     }
 }
