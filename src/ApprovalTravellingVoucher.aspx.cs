@@ -138,7 +138,7 @@ public partial class EMS_ApprovalTravellingVoucher : System.Web.UI.Page
     {
         try
         {
-            vsDataSet = InformationManager.GetTravellingVoucherSummary(SessionManager.EmployeeID);
+            vsDataSet = Helper.Search(InformationManager.GetTravellingVoucherSummary(SessionManager.EmployeeID), txtSearch.Text, "Voucher No", "Employee Name");
 
             if (vsDataSet != null && vsDataSet.Tables.Count > 0 && vsDataSet.Tables[0].Rows.Count > 0)
             {
@@ -304,9 +304,10 @@ public partial class EMS_ApprovalTravellingVoucher : System.Web.UI.Page
     {
         try
         {
-            if (vsMasterDataSet != null)
+            if (vsDataSet != null)
             {
                 grdMasterView.PageIndex = e.NewPageIndex;
+                FillMasterGridView();
             }
         }
         catch (Exception ex)

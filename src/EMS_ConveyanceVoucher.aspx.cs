@@ -142,7 +142,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
     {
         try
         {
-            vsMasterDataSet = InformationManager.GetConveyanceVoucherSummary(SessionManager.EmployeeID);
+            vsMasterDataSet = Helper.Search(InformationManager.GetConveyanceVoucherSummary(SessionManager.EmployeeID), txtSearch.Text, "Voucher No", "Employee Name");
             
         }
         catch (Exception err) { MessageBox.Show(Message.MessageType.Error, err.Message); }
@@ -223,6 +223,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
     {
         htmlSave.Visible = true;
         vsMasterID = Guid.Empty;
+        vsDataSet = null;
         txtEmployeeName.Text = string.Empty;
         ClearDetailControl();
         txtEmployeeName.Focus();
@@ -506,7 +507,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
             if (IsBillRequired==true)
             {
 
-                if (string.IsNullOrEmpty(txtBillNo.Text) || txtBillNo.Text.ToString().Length < 2 || !Regex.IsMatch(txtBillNo.Text, @"^[a-zA-z0-9][a-zA-Z0-9\s.\?\,\'\;\:\!\-]+$"))
+                if (string.IsNullOrEmpty(txtBillNo.Text) || txtBillNo.Text.ToString().Length < 2 || !Regex.IsMatch(txtBillNo.Text, @"^[a-zA-Z0-9][a-zA-Z0-9\s.\?\,\'\;\:\!\-]+$"))
                 {
                     MessageBox.Show(Message.MessageType.Error, "Please Check Bill No !");
                     txtBillNo.Focus();
@@ -557,7 +558,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
 
             if (distance > totalKM)
             {
-                totalKM = 0;
+                distance = totalKM;
             }
             double lessKM;
             double RatePerKM;
@@ -647,7 +648,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
                 {
                     Directory.CreateDirectory(strDirectoryPath);
                 }
-                string modFileName = DateTime.Now.ToString("ddMMMyyyhhmmss") + "_" + strFileName;
+                string modFileName = DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + strFileName;
                 string strTargetPath = strDirectoryPath + "\\" + modFileName;
                 fuBill.SaveAs(strTargetPath);
                 DocumentPath =  "~/" + strFilePath + "/" + modFileName;
@@ -701,6 +702,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
                 ClearDetailControl();
                 SetCtrlFocus();
                 FillGridView();
+                htmlSave.Visible = true;
                 DisableEnable(false);
                 ddlStartPoint.Focus();
 
@@ -851,6 +853,7 @@ public partial class EMS_ConveyanceVoucher : System.Web.UI.Page
     {
         try
         {
+            GetData();
             FillMasterGridView();
             txtSearch.Focus();
         }

@@ -159,7 +159,7 @@ public partial class EMS_FinanceApprovalConveyanceVoucher : System.Web.UI.Page
     {
         try
         {
-            vsDataSet = InformationManager.GetConveyanceVoucherSummaryForFinance(SessionManager.EmployeeID);
+            vsDataSet = Helper.Search(InformationManager.GetConveyanceVoucherSummaryForFinance(SessionManager.EmployeeID), txtSearch.Text, "Voucher No", "Employee Name");
             if (vsDataSet != null && vsDataSet.Tables.Count > 0 && vsDataSet.Tables[0].Rows.Count > 0)
             {
                 grdMasterView.DataSource = vsDataSet;
@@ -350,9 +350,10 @@ public partial class EMS_FinanceApprovalConveyanceVoucher : System.Web.UI.Page
     {
         try
         {
-            if (vsMasterDataSet != null)
+            if (vsDataSet != null)
             {
                 grdMasterView.PageIndex = e.NewPageIndex;
+                FillMasterGridView();
             }
 
         }

@@ -156,7 +156,7 @@ public partial class EMS_FinanceApprovalTravellingVoucher : System.Web.UI.Page
   {
     try
     {
-      vsDataSet = InformationManager.GetTravellingVoucherSummaryForFinance(SessionManager.EmployeeID);
+      vsDataSet = Helper.Search(InformationManager.GetTravellingVoucherSummaryForFinance(SessionManager.EmployeeID), txtSearch.Text, "Voucher No", "Employee Name");
       if (vsDataSet != null && vsDataSet.Tables.Count > 0 && vsDataSet.Tables[0].Rows.Count > 0)
       {
         grdMasterView.DataSource = vsDataSet;
@@ -317,11 +317,10 @@ public partial class EMS_FinanceApprovalTravellingVoucher : System.Web.UI.Page
   {
     try
     {
-      // The page index only changes when a voucher's detail has been loaded; the grid is not
-      // rebound here.
-      if (vsMasterDataSet != null)
+      if (vsDataSet != null)
       {
         grdMasterView.PageIndex = e.NewPageIndex;
+        FillMasterGridView();
       }
     }
     catch (Exception ex)

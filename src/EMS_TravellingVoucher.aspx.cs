@@ -113,7 +113,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
     {
         try
         {
-            vsMasterDataSet = InformationManager.GetTravellingVoucherSummary(SessionManager.EmployeeID);
+            vsMasterDataSet = Helper.Search(InformationManager.GetTravellingVoucherSummary(SessionManager.EmployeeID), txtSearch.Text, "Voucher No", "Employee Name");
         }
         catch (Exception ex)
         {
@@ -184,6 +184,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
     {
         htmlSave.Visible = true;
         vsMasterID = Guid.Empty;
+        vsDataSet = null;
         txtEmployeeName.Text = string.Empty;
         ClearDetailControl();
         txtEmployeeName.Focus();
@@ -437,7 +438,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
                         Directory.CreateDirectory(mapFolder);
                     }
 
-                    string newFileName = DateTime.Now.ToString("ddMMMyyyhhmmss") + "_" + fileName;
+                    string newFileName = DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + fileName;
 
                     string newFilePath = mapFolder + "\\" + newFileName;
 
@@ -597,6 +598,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
     {
         try
         {
+            GetData();
             FillMasterGridView();
             txtSearch.Focus();
         }

@@ -47,7 +47,7 @@ public class ConveyanceTests
         Assert.Equal("Approve Amount cannaot be grater then User Claimed !", Message(manager));
         manager.Post("btnSave", ("txtApproveAmount", "50"));
         Assert.Equal("SUCCESS", Message(manager));
-        Assert.DoesNotContain(number, manager.Html);
+        Assert.DoesNotContain(manager.Rows("grdMasterView"), r => r.Contains(number));
 
         using var finance = SignIn("E004");
         OpenVoucher(finance, "/EMS_FinanceApprovalConveyanceVoucher.aspx", number);
@@ -56,7 +56,7 @@ public class ConveyanceTests
         Assert.Equal("Approve Amount cannaot be grater then Reporting Approve Amount !", Message(finance));
         finance.Post("btnSave", ("txtApproveAmount", "45"));
         Assert.Equal("SUCCESS", Message(finance));
-        Assert.DoesNotContain(number, finance.Html);
+        Assert.DoesNotContain(finance.Rows("grdMasterView"), r => r.Contains(number));
     }
 
     [Fact]
@@ -72,6 +72,28 @@ public class ConveyanceTests
         b.Upload("btnADD", "fuBill", "bill.txt", Scan, Bill);
         Assert.Equal("Ony JPG/JPEG/PNG allowed !", Message(b));
         Assert.Empty(b.Rows("grdTransaction"));
+        Assert.DoesNotContain("id=\"htmlSave\"", b.Html);
+
+        b.PostBack("ddlEndPoint", ("ddlEndPoint", "Office"));
+        b.Post("btnADD", [.. Line("0002", "3"), ("txtDistanceBetweenOfficeHome", "4")]);
+        Assert.Contains("id=\"htmlSave\"", b.Html);
+        var line = b.Rows("grdTransaction").Skip(1).Single();
+        Assert.Equal(["3", "0", "3", "0", "0", "9"], line.Skip(line.IndexOf("BIKE") + 1).Take(6));
+    }
+
+    [Fact]
+    public void FinanceListPagesThroughTwentyOneVouchers()
+    {
+        using var b = Claim("E004");
+        var numbers = SaveMany(b, 21, "btnAddConveyance", "E004", () => b.Post("btnADD", Line("0002", "5")));
+        using var manager = SignIn("E001");
+        foreach (var number in numbers)
+        {
+            OpenVoucher(manager, "/EMS_ApprovalConveyanceVoucher.aspx", number);
+            manager.Post("btnSave", ("txtApproveAmount", "15"));
+        }
+        using var finance = SignIn("E004");
+        SecondPageDiffers(finance, "/EMS_FinanceApprovalConveyanceVoucher.aspx");
     }
 
     [Fact]

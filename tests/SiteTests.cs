@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace Tests;
 
 public class SiteTests
@@ -31,12 +33,44 @@ public class SiteTests
         return b;
     }
 
-    /// <summary>Opens, on an approval page, the voucher with this number.</summary>
+    /// <summary>Opens, on an approval page, the voucher with this number, found by the list's search.</summary>
     public static void OpenVoucher(Browser b, string page, string number)
     {
         b.Get(page);
+        b.Post("btnSearch", ("txtSearch", "NO SUCH VOUCHER"));
+        Assert.DoesNotContain(b.Rows("grdMasterView"), r => r.Contains(number));
+        b.Post("btnSearch", ("txtSearch", number));
         Click(b, "grdMasterView", "lnkUpdate", number);
     }
+
+    /// <summary>On an open input card, <paramref name="count"/> times: adds a line, saves, and opens the card for
+    /// <paramref name="code"/> again with <paramref name="add"/>. Returns the numbers the saves generated.</summary>
+    public static List<string> SaveMany(Browser b, int count, string add, string code, Action addLine)
+    {
+        var numbers = new List<string>();
+        for (var i = 0; i < count; i++)
+        {
+            addLine();
+            b.Post("btnSave");
+            numbers.Add(Regex.Match(Message(b), @"EMST?\d{4}HO\d{4}").Value);
+            b.PostBack(add);
+            b.Post("btnEmpChange", ("txtEmployeeName", code));
+        }
+        Assert.Equal(count, numbers.Distinct().Count(n => n != ""));
+        return numbers;
+    }
+
+    /// <summary>Opens <paramref name="page"/> and follows its list's pager to page 2, which must list other numbers.</summary>
+    public static void SecondPageDiffers(Browser b, string page)
+    {
+        b.Get(page);
+        var first = Numbers(b);
+        b.PostBack("grdMasterView", ("__EVENTARGUMENT", "Page$2"));
+        Assert.NotEmpty(Numbers(b));
+        Assert.Empty(first.Intersect(Numbers(b)));
+    }
+
+    static List<string> Numbers(Browser b) => b.Rows("grdMasterView").SelectMany(r => r).Where(c => c.StartsWith("EMS")).ToList();
 
     [Fact]
     public void APageWithoutSessionGoesToSignIn()

@@ -10,8 +10,9 @@ public class TravellingVoucherTests
 
     static Browser OpenDraft(string code) => OpenCard(code, "/EMS_TravellingVoucher.aspx", "btnAddTravelling");
 
-    static string AddLine(Browser b, string head, string amount, string end = null) =>
-        b.Upload("btnADD", "FileUpload", "bill.png", Png, ("txtExpenseHead", head), ("txtExpenseStartDate", Today),
+    /// <summary>Adds a line; <paramref name="employee"/>, when given, is typed into the employee box too.</summary>
+    static string AddLine(Browser b, string head, string amount, string end = null, string employee = null) =>
+        b.Upload("btnADD", "FileUpload", "bill.png", Png, ("txtEmployeeName", employee ?? b.Value("txtEmployeeName")), ("txtExpenseHead", head), ("txtExpenseStartDate", Today),
             ("txtExpenseEndDate", end ?? Today), ("txtAmount", amount), ("txtRemarks", "Trip " + head));
 
     [Fact]
@@ -31,6 +32,9 @@ public class TravellingVoucherTests
         var no = Regex.Match(Message(b), "EMS" + DateTime.Today.ToString("MMyy") + "HO\\d{4}").Value;
         Assert.NotEmpty(no);
         Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(no));
+        b.PostBack("btnAddTravelling");
+        AddLine(b, "FUEL", "800", employee: "E003");
+        Assert.Contains("FUEL - FUEL", b.Rows("grdTransaction").Skip(1).Single());
 
         using var manager = SignIn("E002");
         OpenVoucher(manager, "/ApprovalTravellingVoucher.aspx", no);
@@ -49,6 +53,22 @@ public class TravellingVoucherTests
         finance.Post("btnSave", ("txtApproveAmount", "1000"));
         Assert.Equal("SUCCESS", Message(finance));
         Assert.DoesNotContain(finance.Rows("grdMasterView"), r => r.Contains(no));
+    }
+
+    [Fact]
+    public void ReportingAndFinanceListsPageThroughTwentyOneVouchers()
+    {
+        using var b = OpenDraft("E004");
+        var numbers = SaveMany(b, 21, "btnAddTravelling", "E004", () => AddLine(b, "TEL", "100"));
+        using var manager = SignIn("E001");
+        SecondPageDiffers(manager, "/ApprovalTravellingVoucher.aspx");
+        foreach (var no in numbers)
+        {
+            OpenVoucher(manager, "/ApprovalTravellingVoucher.aspx", no);
+            manager.Post("btnSave", ("txtApproveAmount", "100"));
+        }
+        using var finance = SignIn("E004");
+        SecondPageDiffers(finance, "/EMS_FinanceApprovalTravellingVoucher.aspx");
     }
 
     [Fact]

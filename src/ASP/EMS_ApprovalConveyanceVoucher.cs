@@ -225,14 +225,14 @@ namespace ASP {
 
 
         /// <summary>
-        /// Loads the claims waiting for the signed-in employee and stores them in vsDataSet for
-        /// paging. txtSearch is not passed in, so btnSearch reloads the same list.
+        /// Loads the claims waiting for the signed-in employee that match txtSearch and stores them
+        /// in vsDataSet for paging.
         /// </summary>
         private void FillMasterGridView()
         {
             try
             {
-                this.vsDataSet = global::CeaseFireLibrary.InformationManager.GetConveyanceVoucherSummary(global::CeaseFireLibrary.SessionManager.EmployeeID);
+                this.vsDataSet = global::CeaseFireLibrary.Helper.Search(global::CeaseFireLibrary.InformationManager.GetConveyanceVoucherSummary(global::CeaseFireLibrary.SessionManager.EmployeeID), this.txtSearch.Text, "Voucher No", "Employee Name");
                 if (((this.vsDataSet != null)
                             && ((this.vsDataSet.Tables.Count > 0)
                             && (this.vsDataSet.Tables[0].Rows.Count > 0))))

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Web;
 
 namespace CeaseFireLibrary
@@ -43,6 +44,31 @@ namespace CeaseFireLibrary
         {
             DataRow menu = GetMenu(parentMenuName);
             return menu == null ? string.Empty : menu["ParentMenuName"] + " / " + menu["MenuName"];
+        }
+
+        /// <summary>The text as a literal for a DataTable like pattern: quotes doubled, wildcards and brackets bracketed.</summary>
+        public static string EscapeLikeValue(string value)
+        {
+            return string.Concat(value.Select(ch => ch == '\'' ? "''" : "[]*%".IndexOf(ch) >= 0 ? "[" + ch + "]" : ch.ToString()));
+        }
+
+        /// <summary>
+        /// Keeps the rows of the set's first table where one of the columns starts with the search text (all rows
+        /// when the text is empty), so that paging the set pages the search result.
+        /// </summary>
+        public static DataSet Search(DataSet dataSet, string search, params string[] columns)
+        {
+            if (string.IsNullOrEmpty(search) || dataSet == null || dataSet.Tables.Count == 0)
+            {
+                return dataSet;
+            }
+            string filter = string.Join(" or ", columns.Select(column => "[" + column + "] like '" + EscapeLikeValue(search) + "%'"));
+            foreach (DataRow row in dataSet.Tables[0].Select("not (" + filter + ")"))
+            {
+                row.Delete();
+            }
+            dataSet.AcceptChanges();
+            return dataSet;
         }
 
         /// <summary>True when the text is a date that is not after today.</summary>
