@@ -127,6 +127,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
 
     void BindMonth()
     {
+        ddlMonth.Items.Clear();
         if (System.DateTime.Now.Month >= 4 && System.DateTime.Now.Month <= 12)
         {
             for (Int32 i = 4; i <= System.DateTime.Now.Month; i++)
@@ -137,7 +138,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
         }
         else
         {
-            for (Int32 i = 12; i >= System.DateTime.Now.Month; i--)
+            for (Int32 i = 1; i <= System.DateTime.Now.Month; i++)
             {
                 DateTime date = new DateTime(1900, i, 1);
                 ddlMonth.Items.Add(new ListItem(date.ToString("MMMM"), i.ToString()));
@@ -178,7 +179,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] drow = vsMasterDataSet.Tables[0].Select("[Head Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] drow = vsMasterDataSet.Tables[0].Select("[Head Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (drow != null && drow.Length > 0)
                     {
                         grdMasterView.DataSource = drow.CopyToDataTable();
@@ -314,7 +315,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
                 return;
             }
 
-            if (string.IsNullOrEmpty(txtBillNo.Text) || txtBillNo.ToString().Length == 1 || !Regex.IsMatch(txtBillNo.Text, "^[a-zA-z0-9][a-zA-Z0-9\\s.\\?\\,\\'\\;\\:\\!\\-]+$"))
+            if (string.IsNullOrEmpty(txtBillNo.Text) || txtBillNo.ToString().Length == 1 || !Regex.IsMatch(txtBillNo.Text, "^[a-zA-Z0-9][a-zA-Z0-9\\s.\\?\\,\\'\\;\\:\\!\\-]+$"))
             {
                 MessageBox.Show(Message.MessageType.RedAltWarning, "Please Check Bill No !");
                 txtBillNo.Focus();
@@ -352,6 +353,18 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
             }
 
             double claimamount = CeaseFireLibrary.GenericConversion.ConvertToDouble(txtClaimAmount.Text);
+            if (claimamount <= 0)
+            {
+                MessageBox.Show(Message.MessageType.RedAltWarning, "Please Check Claim Amount !");
+                txtClaimAmount.Focus();
+                return;
+            }
+            if (claimamount > eligibleamt)
+            {
+                MessageBox.Show(Message.MessageType.RedAltWarning, "Claim Amount must less than Eligible Amount !");
+                txtClaimAmount.Focus();
+                return;
+            }
 
             if (claimamount > balAmtAnnual)
             {
@@ -386,7 +399,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
                     {
                         Directory.CreateDirectory(touploadDir);
                     }
-                    string newFile = (DateTime.Now.ToString("ddMMMyyyhhmmss") + "_" + fileName);
+                    string newFile = (DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + fileName);
                     string fullpath = touploadDir + "\\" + newFile;
                     fuBill.SaveAs(fullpath);
 
@@ -528,11 +541,11 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exportDt = null;
+                DataTable exportDt = vsMasterDataSet.Tables[0].Clone();
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] drow = vsMasterDataSet.Tables[0].Select("[Head Name] like '" + txtSearch.Text.ToString().Replace("'", "''") + "%'");
+                    DataRow[] drow = vsMasterDataSet.Tables[0].Select("[Head Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
 
                     if (drow != null && drow.Length > 0)
                     {
@@ -554,8 +567,9 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(exportDt, "EMS_ReImbursementMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception Ex)
         {
+            MessageBox.Show(Message.MessageType.RedAltWarning, Ex.Message);
         }
     }
 

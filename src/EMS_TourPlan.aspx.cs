@@ -132,7 +132,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
     {
         try
         {
-            vsMasterDataSet = CeaseFireLibrary.InformationManager.GetTourPlanSummary(CeaseFireLibrary.SessionManager.EmployeeID);
+            vsMasterDataSet = CeaseFireLibrary.Helper.Search(CeaseFireLibrary.InformationManager.GetTourPlanSummary(CeaseFireLibrary.SessionManager.EmployeeID), txtSearch.Text, "Tour Plan No", "Employee Name");
         }
         catch (Exception err)
         {
@@ -180,8 +180,8 @@ public partial class EMS_TourPlan : System.Web.UI.Page
 
             else
             {
-                grdTransaction.DataSource = null;
-                grdTransaction.DataBind();
+                grdMasterView.DataSource = null;
+                grdMasterView.DataBind();
                 txtSearch.Focus();
             }
         }
@@ -216,7 +216,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
             CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtTown, txtCheckInDate);
             CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtCheckInDate, txtCheckInTime);
             CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtCheckInTime, txtCheckOutDate);
-            CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtCheckInTime, htmlAdd);
+            CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtCheckOutDate, htmlAdd);
         }
         else
         {
@@ -228,6 +228,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
     {
         htmlSave.Visible = true;
         vsMasterID = Guid.Empty;
+        vsDataSet = null;
         txtEmployeeName.Text = string.Empty;
         ClearDetailControl();
         txtEmployeeName.Focus();
@@ -519,7 +520,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
                 if (CeaseFireLibrary.Helper.ValidateFromDateAndTodate(txtCheckInDate.Text, txtCheckOutDate.Text) == false)
                 {
                     MessageBox.Show(Message.MessageType.Error, "Check-Out Date can not be less than Check-In Date !");
-                    txtToDate.Focus();
+                    txtCheckOutDate.Focus();
                     return;
                 }
                 if (!((checkOutDate.Date >= fromDate.Date) && (checkOutDate.Date <= toDate.Date)))
@@ -737,6 +738,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
     {
         try
         {
+            GetData();
             FillMasterGridView();
             txtSearch.Focus();
 

@@ -177,7 +177,7 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
     {
         try
         {
-            vsDataSet = InformationManager.GetTourPlanSummary(SessionManager.EmployeeID);
+            vsDataSet = Helper.Search(InformationManager.GetTourPlanSummary(SessionManager.EmployeeID), txtSearch.Text, "Tour Plan No", "Employee Name");
             if (vsDataSet != null && vsDataSet.Tables.Count > 0 && vsDataSet.Tables[0].Rows.Count > 0)
             {
                 grdMasterView.DataSource = vsDataSet;
@@ -258,8 +258,8 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
 
     /// <summary>
     /// Saves one EMS_TravelDesk row per grid line. Each line must carry both a ticket and a hotel
-    /// image. Validation and saving happen inside the same loop, so if a later line fails, the
-    /// earlier lines' files and rows are already written and are not rolled back.
+    /// image. The rows are saved after the loop, so if a later line fails, no row is written; the
+    /// earlier lines' files are already stored.
     /// </summary>
     protected void btnSave_Click(object sender, EventArgs e)
     {
@@ -289,6 +289,7 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
 
             else
             {
+                DataTable dtTravelDesk = TransactionManager.CreateDataTable("EMS_TravelDesk");
                 for (int i = 0; i < grdTransaction.Rows.Count; i++)
                 {
                     Label lblTourPlanDetailID = (Label)grdTransaction.Rows[i].FindControl("lblTourPlanDetailID");
@@ -328,11 +329,9 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
                                 Directory.CreateDirectory(strStoreWholePath);
                             }
 
-                            // A timestamp prefix keeps repeated uploads of the same file name from
-                            // overwriting each other, but only down to the second. Two lines in
-                            // one save that upload the same name within the same second map to the
-                            // same path. The format uses hh, a 12-hour clock.
-                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyhhmmss") + "_" + fileName;
+                            // A timestamp and a new Guid prefix keep uploads of the same file name,
+                            // on one line, two lines or in the same second, from overwriting each other.
+                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
                             string savedPath = strStoreWholePath + "\\" + Newfiledate;
 
                             fuTicketBooking.SaveAs(savedPath);
@@ -376,7 +375,7 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
                                 Directory.CreateDirectory(strStoreWholePath);
                             }
 
-                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyhhmmss") + "_" + fileName;
+                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
                             string savedPath = strStoreWholePath + "\\" + Newfiledate;
 
                             fuHotelBooking.SaveAs(savedPath);
@@ -399,7 +398,7 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
 
                     #region Save Method
 
-                    DataRow Dr = TransactionManager.CreateDataRow("EMS_TravelDesk");
+                    DataRow Dr = dtTravelDesk.NewRow();
 
                     Dr["TravalDeskID"] = Guid.NewGuid();
                     // TourPlanSummaryID is filled with the detail line's ID, not vsMasterID.
@@ -409,10 +408,11 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
                     Dr["CreatedBy"] = SessionManager.EmployeeID;
                     Dr["CreatedOn"] = DateTime.Now;
 
-                    TransactionManager.Save(Dr, "EMS_TravelDesk");
+                    dtTravelDesk.Rows.Add(Dr);
                     #endregion
 
                 }
+                TransactionManager.SaveThroughSQLBulkCopy(dtTravelDesk, "EMS_TravelDesk", null);
 
             }
 
@@ -468,9 +468,10 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
     {
         try
         {
-            if (vsMasterDataSet != null)
+            if (vsDataSet != null)
             {
                 grdMasterView.PageIndex = e.NewPageIndex;
+                FillMasterGridView();
             }
 
         }

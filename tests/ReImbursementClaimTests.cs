@@ -39,5 +39,9 @@ public class ReImbursementClaimTests
         Assert.Equal("Claim Amount must less than Bill Amount !", SiteTests.Message(b));
         b.Post("btnSave", Bill("800"));
         Assert.Equal("Please Upload Bill Scan Copy !", SiteTests.Message(b));
+        b.Upload("btnSave", "fuBill", "bill.png", Png, Bill("0"));
+        Assert.Equal("Please Check Claim Amount !", SiteTests.Message(b));
+        b.Upload("btnSave", "fuBill", "bill.png", Png, [.. Bill("16000"), ("txtBillAmount", "20000")]);
+        Assert.Equal("Claim Amount must less than Eligible Amount !", SiteTests.Message(b));
     }
 }

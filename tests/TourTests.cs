@@ -54,7 +54,10 @@ public class TourTests
         var line = b.Rows("grdTransaction").Skip(1).Single();
         Assert.Equal(["E003 - PRIYA NAIR", "MUM - MUMBAI", "DEL - DELHI", Day(0), Day(2), "3"], line.Skip(2).Take(6));
         Assert.Contains("DELHI", line);
-        Assert.Matches("^EMST\\d{4}HO\\d{4}$", SavePlan(b));
+        var number = SavePlan(b);
+        Assert.Matches("^EMST\\d{4}HO\\d{4}$", number);
+        b.Post("btnSearch", ("txtSearch", "NO SUCH PLAN"));
+        Assert.DoesNotContain(b.Rows("grdMasterView"), r => r.Contains(number));
     }
 
     [Fact]
@@ -65,6 +68,9 @@ public class TourTests
 
         using var b = SignIn("E002");
         b.Get("/EMS_TravelDesk.aspx");
+        b.Post("btnSearch", ("txtSearch", "NO SUCH PLAN"));
+        Assert.DoesNotContain(b.Rows("grdMasterView"), r => r.Contains(number));
+        b.Post("btnSearch", ("txtSearch", number));
         var row = b.Rows("grdMasterView").FindIndex(r => r.Contains(number));
         b.PostBack(b.PostBackTargets("lnkUpdate")[row - 1]);
         Assert.Equal("E005 - SURESH RAO", b.Value("txtEmployeeName"));
@@ -76,5 +82,14 @@ public class TourTests
         b.Upload("btnSave", [(row1 + "fuTicketBooking", "ticket.png", png), (row1 + "fuHotelBooking", "hotel.png", png)]);
         Assert.Equal("SUCCESS", Message(b));
         Assert.Contains(b.Rows("grdMasterView"), r => r.Contains(number));
+    }
+
+    [Fact]
+    public void TravelDeskListPagesThroughTwentyOnePlans()
+    {
+        using var b = Open("E004");
+        SaveMany(b, 21, "btnAddTour", "E004", () => { b.Post("btnToDateChange", Tour); b.Post("btnADD", Tour); });
+        using var desk = SignIn("E001");
+        SecondPageDiffers(desk, "/EMS_TravelDesk.aspx");
     }
 }
