@@ -45,3 +45,6 @@ insert into Menu select md5(p)::uuid, p || '.aspx', m, 'EXPENSE MANAGEMENT' from
 
 -- Issue 3 (master pages): a head that only the reimbursement master test edits.
 insert into EMS_ReImbursementMaster values ('70000000-0000-0000-0000-000000000301', 'MISC', 'MISCELLANEOUS', true);
+
+-- A head whose code is not the start of its name, for the employee-wise heads search by code.
+insert into EMS_EmployeeWiseReImbursementHead values (md5('E001LODGE')::uuid, '40000000-0000-0000-0000-000000000001', '70000000-0000-0000-0000-000000000004', 3000);

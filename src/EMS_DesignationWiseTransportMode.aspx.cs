@@ -557,7 +557,7 @@ public partial class EMS_DesignationWiseTransportMode : System.Web.UI.Page
         {
             if(vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     DataRow[] drs = vsMasterDataSet.Tables[0].Select("[Transport Mode] like '" + EscapeLikeValue(txtSearch.Text) + "%'");
@@ -580,8 +580,9 @@ public partial class EMS_DesignationWiseTransportMode : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "EMS_TransportModeMaster", "");
             }            
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     #endregion

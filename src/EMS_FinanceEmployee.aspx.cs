@@ -179,7 +179,7 @@ public class EMS_FinanceEmployee : System.Web.UI.Page, System.Web.SessionState.I
                     // Prefix match on the cached list, not a database query. Single quotes are
                     // doubled so a name with an apostrophe still parses, e.g. O'Br becomes
                     // [Employee Name] like 'O''Br%'.
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Employee Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Employee Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         grdMasterView.DataSource = dr.CopyToDataTable();
@@ -512,12 +512,12 @@ public class EMS_FinanceEmployee : System.Web.UI.Page, System.Web.SessionState.I
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // Same filter as in FillGridView, so the export holds exactly the rows the
                     // grid shows for the current search text.
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Employee Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Employee Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dt = dr.CopyToDataTable();
@@ -539,8 +539,9 @@ public class EMS_FinanceEmployee : System.Web.UI.Page, System.Web.SessionState.I
                 ExportToExcel.ConvertDtToExcel(dt, "EMS_FinanceEmployee", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)
@@ -573,7 +574,9 @@ public class EMS_FinanceEmployee : System.Web.UI.Page, System.Web.SessionState.I
         
         else
             {
-                // With no contacts found, the form fields keep whatever values they had before.
+                // With no contacts found, the previous employee's contacts are cleared.
+                txtEmailID.Text = string.Empty;
+                txtMobile.Text = string.Empty;
                 MessageBox.Show(Message.MessageType.Error, "EMail and Mobile No. Not Found");
                 txtEmployeeName.Focus();
             }

@@ -149,9 +149,9 @@ public partial class EMS_PurposeMaster : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    // Single quotes are doubled so the text stays inside the Select literal. For
-                    // example, "TRA" matches "TRAINING".
-                    DataRow[] dataRows = vsMasterDataSet.Tables[0].Select("[Purpose] like '" + this.txtSearch.Text.Replace("'", "''") + "%'");
+                    // The text is escaped so it stays inside the Select literal and its brackets and
+                    // wildcards match as typed. For example, "TRA" matches "TRAINING".
+                    DataRow[] dataRows = vsMasterDataSet.Tables[0].Select("[Purpose] like '" + Helper.EscapeLikeValue(this.txtSearch.Text) + "%'");
 
                     if (dataRows != null && dataRows.Length > 0)
                     {
@@ -433,10 +433,10 @@ public partial class EMS_PurposeMaster : System.Web.UI.Page
             if (vsMasterDataSet != null)
             {
 
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    DataRow[] dataRows = vsMasterDataSet.Tables[0].Select("[Purpose] like '" + this.txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dataRows = vsMasterDataSet.Tables[0].Select("[Purpose] like '" + Helper.EscapeLikeValue(this.txtSearch.Text) + "%'");
 
                     if (dataRows != null && dataRows.Length > 0)
                     {
@@ -458,8 +458,9 @@ public partial class EMS_PurposeMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "EMS_PurposeMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.exclamation, ex.Message);
         }
     }
     #endregion

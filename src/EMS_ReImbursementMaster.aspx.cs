@@ -464,12 +464,12 @@ public partial class EMS_ReImbursementMaster : System.Web.UI.Page
         {
             if (this.vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = this.vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    // The export filter matches on Head Name only, while the grid search also
-                    // matches Head Code, so the exported rows can differ from the rows on screen.
-                    DataRow[] dr = this.vsMasterDataSet.Tables[0].Select("[Head Name] like '" + EscapeFilterValue(this.txtSearch.Text) + "%'");
+                    // The same code-or-name filter as the grid, so the sheet holds the rows on screen.
+                    string search = EscapeFilterValue(this.txtSearch.Text);
+                    DataRow[] dr = this.vsMasterDataSet.Tables[0].Select("[Head Code] like '" + search + "%'" + "or [Head Name] like '" + search + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dt = dr.CopyToDataTable();
@@ -482,8 +482,7 @@ public partial class EMS_ReImbursementMaster : System.Web.UI.Page
 
                 }
 
-                // When the search matches nothing, dt stays null here; the exception that follows
-                // is swallowed by the empty catch and no file is produced.
+                // When the search matches nothing, dt stays the empty list and an empty sheet is sent.
                 DataColumn dtc = dt.Columns.Add("SL#", typeof(int));
                 // SL# is moved to ordinal 0 so the serial number is the first column in the sheet;
                 // numbering starts at 1.
@@ -497,9 +496,9 @@ public partial class EMS_ReImbursementMaster : System.Web.UI.Page
 
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -159,9 +159,9 @@ public partial class EMS_TransportModeMaster : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    // Doubling single quotes keeps the search text inside the quoted
-                    // DataTable.Select literal. For example, O'Neil becomes O''Neil.
-                    string search = this.txtSearch.Text.Replace("'", "''");
+                    // Escaping keeps the search text inside the quoted DataTable.Select literal and
+                    // its brackets and wildcards literal. For example, O'Neil becomes O''Neil.
+                    string search = Helper.EscapeLikeValue(this.txtSearch.Text);
                     // Prefix match on either the code or the name. For example, "BU" matches "BUS"
                     // but not "AIRBUS". The column names here are the display headers of the
                     // fetched list, not the table's field names.
@@ -425,7 +425,7 @@ public partial class EMS_TransportModeMaster : System.Web.UI.Page
             }
 
             decimal ratePerKm = GenericConversion.ConvertToDecimal(txtRatePerKm.Text);
-            if (ddlTransportType.SelectedValue.ToUpper() == "PERSONAL" && ratePerKm < 0)
+            if (ddlTransportType.SelectedValue.ToUpper() == "PRIVATE" && ratePerKm < 0)
             {
                 MessageBox.Show(Message.MessageType.exclamation, "Please check rate !");
                 txtRatePerKm.Focus();
@@ -625,10 +625,10 @@ public partial class EMS_TransportModeMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    string search = this.txtSearch.Text.Replace("'", "''");
+                    string search = Helper.EscapeLikeValue(this.txtSearch.Text);
                     DataRow[] dataRows = vsMasterDataSet.Tables[0].Select("[Transport Mode Code] like '" + search + "%' or [Transport Mode Name] like '" + search + "%'");
 
                     if (dataRows != null && dataRows.Length > 0)
@@ -654,8 +654,9 @@ public partial class EMS_TransportModeMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "EMS_TransportModeMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.exclamation, ex.Message);
         }
     }
     #endregion

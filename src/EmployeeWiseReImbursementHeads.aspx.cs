@@ -121,7 +121,7 @@ public partial class EMS_EmployeeWiseReImbursementHeads : System.Web.UI.Page
                 {
                     DataTable dtOfficeDetails = vsMasterDataSet.Tables[0];
 
-                    string strSearch = txtSearch.Text.Replace("'", "''");
+                    string strSearch = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
                     DataRow[] drSelected = dtOfficeDetails.Select("[Head Code] like '" + strSearch + "%'" + "or [Head Name] like '" + strSearch + "%'");
                     if (drSelected != null && drSelected.Length > 0)
                     {
@@ -207,10 +207,11 @@ public partial class EMS_EmployeeWiseReImbursementHeads : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] drSelected = vsMasterDataSet.Tables[0].Select("[Head Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    string strSearch = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
+                    DataRow[] drSelected = vsMasterDataSet.Tables[0].Select("[Head Code] like '" + strSearch + "%'" + "or [Head Name] like '" + strSearch + "%'");
                     if (drSelected != null && drSelected.Length > 0)
                     {
                         dt = drSelected.CopyToDataTable();
@@ -229,8 +230,9 @@ public partial class EMS_EmployeeWiseReImbursementHeads : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dt,"EMS_ReImbursementMaster" , "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
         #endregion try
     }

@@ -47,8 +47,10 @@ public class MasterTests
 
         b.Post("btnSearch", ("txtSearch", "SUN"));
         Assert.Equal(["MISC", "SUNDRY", "No"], b.Rows("grdMasterView")[1].Skip(1));
+        b.Post("btnSearch", ("txtSearch", "MISC"));
         b.PostBack("lnkExport");
         Assert.Contains("<td>SUNDRY</td>", b.Html);
+        Assert.DoesNotContain("__VIEWSTATE", b.Html);
     }
 
     [Fact]
@@ -127,5 +129,12 @@ public class MasterTests
         Assert.All(rows, r => Assert.Equal(["MED", "MEDICAL", "15000"], r.Skip(2)));
         b.PostBack("lnkExport");
         Assert.Contains("<td>MEDICAL</td>", b.Html);
+
+        b.Get("/EmployeeWiseReImbursementHeads.aspx");
+        b.Post("btnSearch", ("txtSearch", "LODGE"));
+        Assert.Equal(["E001 - ANIL KUMAR", "LODGE", "LODGING", "3000"], b.Rows("grdMasterView").Skip(1).Single().Skip(1));
+        b.PostBack("lnkExport");
+        Assert.Contains("<td>LODGING</td>", b.Html);
+        Assert.DoesNotContain("__VIEWSTATE", b.Html);
     }
 }
