@@ -80,12 +80,12 @@ public partial class EMS_FinanceApprovalConveyanceVoucher : System.Web.UI.Page
             MessageBox.Visible = false;
             if (!Page.IsPostBack)
             {
-                string strName = Helper.GetMenuName("EXPENSE MANAGEMENT");
-                string strName2 = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
-                if (!string.IsNullOrEmpty(strName))
+                string menuName = Helper.GetMenuName("EXPENSE MANAGEMENT");
+                string menuParentName = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
+                if (!string.IsNullOrEmpty(menuName))
                 {
-                    lblheader.Text = strName;
-                    lblheader2.Text = strName2;
+                    lblheader.Text = menuName;
+                    lblheader2.Text = menuParentName;
                 }
                 FillMasterGridView();
                 Card(true);

@@ -77,13 +77,13 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
             MessageBox.Visible = false;
             if (!Page.IsPostBack)
             {
-                string ParentPage = CeaseFireLibrary.Helper.GetMenuName("EXPENSE MANAGEMENT");
-                string CurrentPage = CeaseFireLibrary.Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
+                string menuName = CeaseFireLibrary.Helper.GetMenuName("EXPENSE MANAGEMENT");
+                string menuParentName = CeaseFireLibrary.Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
 
-                if (!string.IsNullOrEmpty(ParentPage))
+                if (!string.IsNullOrEmpty(menuName))
                 {
-                    lblheader.Text = ParentPage;
-                    lblheader2.Text = CurrentPage;
+                    lblheader.Text = menuName;
+                    lblheader2.Text = menuParentName;
                 }
 
                 Card(false);

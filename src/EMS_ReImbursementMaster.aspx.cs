@@ -67,12 +67,12 @@ public partial class EMS_ReImbursementMaster : System.Web.UI.Page
 
             if (!Page.IsPostBack)
             {
-                string menu = Helper.GetMenuName("EXPENSE MANAGEMENT");
-                string menu2 = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
-                if (!string.IsNullOrEmpty(menu))
+                string menuName = Helper.GetMenuName("EXPENSE MANAGEMENT");
+                string menuParentName = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
+                if (!string.IsNullOrEmpty(menuName))
                 {
-                    lblheader.Text = menu;
-                    lblheader2.Text = menu2;
+                    lblheader.Text = menuName;
+                    lblheader2.Text = menuParentName;
                 }
 
                 Card(false);

@@ -71,12 +71,12 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
 
             if (!Page.IsPostBack)
             {
-                string strCaption = Helper.GetMenuName("EXPENSE MANAGEMENT");
-                string strCaption2 = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
-                if (!string.IsNullOrEmpty(strCaption))
+                string menuName = Helper.GetMenuName("EXPENSE MANAGEMENT");
+                string menuParentName = Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
+                if (!string.IsNullOrEmpty(menuName))
                 {
-                    lblheader.Text = strCaption;
-                    lblheader2.Text = strCaption2;
+                    lblheader.Text = menuName;
+                    lblheader2.Text = menuParentName;
                 }
 
                 GetData();

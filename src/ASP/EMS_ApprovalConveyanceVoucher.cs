@@ -146,13 +146,13 @@ namespace ASP {
                 // Headers, the list and the focus are set only on the first load. On postbacks the
                 // controls keep their state from ViewState.
                 if ((this.Page.IsPostBack == false)) {
-                    string lblText = global::CeaseFireLibrary.Helper.GetMenuName("EXPENSE MANAGEMENT");
-                    string lblText2 = global::CeaseFireLibrary.Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
+                    string menuName = global::CeaseFireLibrary.Helper.GetMenuName("EXPENSE MANAGEMENT");
+                    string menuParentName = global::CeaseFireLibrary.Helper.GetMenuNameWithParentMenuName("EXPENSE MANAGEMENT");
                     // Both header labels are set only when the plain menu name is found. Otherwise
                     // both keep their markup text.
-                    if (!string.IsNullOrEmpty(lblText)) {
-                        this.lblheader.Text = lblText;
-                        this.lblheader2.Text = lblText2;
+                    if (!string.IsNullOrEmpty(menuName)) {
+                        this.lblheader.Text = menuName;
+                        this.lblheader2.Text = menuParentName;
                     }
                     this.FillMasterGridView();
                     this.Card(true);
