@@ -608,18 +608,18 @@ public partial class EMS_DesignationWiseTransportMode : System.Web.UI.Page
             CheckBox chk = (CheckBox)this.grdTransportMode.HeaderRow.FindControl("chkSelectAllTransportMode");
             if (chk.Checked == true)
             {
-                foreach (GridViewRow dr in this.grdTransportMode.Rows)
+                foreach (GridViewRow grv in this.grdTransportMode.Rows)
                 {
-                    CheckBox lbl = (CheckBox)dr.FindControl("chkSelectTransportMode");
-                    lbl.Checked = true;
+                    CheckBox chkSelectTransportMode = (CheckBox)grv.FindControl("chkSelectTransportMode");
+                    chkSelectTransportMode.Checked = true;
                 }
             }
             else
             {
-                foreach (GridViewRow dr in this.grdTransportMode.Rows)
+                foreach (GridViewRow grv in this.grdTransportMode.Rows)
                 {
-                    CheckBox lbl = (CheckBox)dr.FindControl("chkSelectTransportMode");
-                    lbl.Checked = false;
+                    CheckBox chkSelectTransportMode = (CheckBox)grv.FindControl("chkSelectTransportMode");
+                    chkSelectTransportMode.Checked = false;
                 }
             }
         }

@@ -393,8 +393,8 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
                     }
 
                     string fileName = Path.GetFileName(this.fuBill.PostedFile.FileName);
-                    string someDir = ConfigurationManager.AppSettings["BillPath"].ToString();
-                    string touploadDir = Server.MapPath("~") + "\\" + someDir + "";
+                    string billPath = ConfigurationManager.AppSettings["BillPath"].ToString();
+                    string touploadDir = Server.MapPath("~") + "\\" + billPath + "";
                     if (!Directory.Exists(touploadDir))
                     {
                         Directory.CreateDirectory(touploadDir);
@@ -403,7 +403,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
                     string fullpath = touploadDir + "\\" + newFile;
                     fuBill.SaveAs(fullpath);
 
-                    save_path = "~/" + someDir + "/" + newFile;
+                    save_path = "~/" + billPath + "/" + newFile;
                 }
                 else
                 {

@@ -239,15 +239,15 @@ public partial class EMS_ReImbursementMaster : System.Web.UI.Page
                 txtHeadName.Focus();
                 return;
             }
-            DataRow drEmp = TransactionManager.CreateDataRow("EMS_ReImbursementMaster");
-            drEmp["HeadID"] = Guid.NewGuid();
+            DataRow drMaster = TransactionManager.CreateDataRow("EMS_ReImbursementMaster");
+            drMaster["HeadID"] = Guid.NewGuid();
             // Code and name are stored in upper case both on add and on update.
-            drEmp["HeadCode"] = this.txtHeadCode.Text.ToUpper();
-            drEmp["HeadName"] = this.txtHeadName.Text.ToUpper();
+            drMaster["HeadCode"] = this.txtHeadCode.Text.ToUpper();
+            drMaster["HeadName"] = this.txtHeadName.Text.ToUpper();
             // New heads always start active; the active check box is shown only in edit mode.
-            drEmp["IsActive"] = true;
+            drMaster["IsActive"] = true;
           
-            TransactionManager.Save(drEmp, "EMS_ReImbursementMaster");
+            TransactionManager.Save(drMaster, "EMS_ReImbursementMaster");
 
             MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
 

@@ -863,35 +863,35 @@ public partial class EMS_TourPlan : System.Web.UI.Page
     {
         try
         {
-            DateTime fromDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtCheckInDate.Text);
-            if (fromDate.Date == DateTime.MinValue.Date)
+            DateTime checkInDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtCheckInDate.Text);
+            if (checkInDate.Date == DateTime.MinValue.Date)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Check In Date !");
                 txtCheckInDate.Focus();
                 return;
             }
-            if (fromDate.Date == DateTime.MaxValue.Date)
+            if (checkInDate.Date == DateTime.MaxValue.Date)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Check In Date !");
                 txtCheckInDate.Focus();
                 return;
             }
-            if (fromDate.Date < DateTime.Now.Date)
+            if (checkInDate.Date < DateTime.Now.Date)
             {
                 MessageBox.Show(Message.MessageType.Error, "Check In Date can not be less than today date !");
                 txtCheckInDate.Focus();
                 return;
             }
 
-            DateTime toDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtCheckOutDate.Text);
+            DateTime checkOutDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtCheckOutDate.Text);
 
-            if (toDate.Date == DateTime.MinValue.Date)
+            if (checkOutDate.Date == DateTime.MinValue.Date)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Check Out Date !");
                 txtCheckOutDate.Focus();
                 return;
             }
-            if (toDate.Date == DateTime.MaxValue.Date)
+            if (checkOutDate.Date == DateTime.MaxValue.Date)
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Check Out Date  !");
                 txtCheckOutDate.Focus();
@@ -903,7 +903,7 @@ public partial class EMS_TourPlan : System.Web.UI.Page
                 txtCheckOutDate.Focus();
                 return;
             }
-            TimeSpan result = toDate - fromDate;
+            TimeSpan result = checkOutDate - checkInDate;
             txtNoOfDays.Text = (result.Days + 1).ToString();
         }
         catch (Exception err)

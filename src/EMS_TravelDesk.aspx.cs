@@ -331,14 +331,14 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
 
                             // A timestamp and a new Guid prefix keep uploads of the same file name,
                             // on one line, two lines or in the same second, from overwriting each other.
-                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
-                            string savedPath = strStoreWholePath + "\\" + Newfiledate;
+                            string newFileName = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
+                            string savedPath = strStoreWholePath + "\\" + newFileName;
 
                             fuTicketBooking.SaveAs(savedPath);
 
                             // Stored as an app-relative "~/" path rather than the physical path,
                             // so the record stays valid if the site's physical folder changes.
-                            DbPathTicketBooking = "~/" + strStorePath + "/" + Newfiledate;
+                            DbPathTicketBooking = "~/" + strStorePath + "/" + newFileName;
                         }
                         else
                         {
@@ -375,12 +375,12 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
                                 Directory.CreateDirectory(strStoreWholePath);
                             }
 
-                            string Newfiledate = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
-                            string savedPath = strStoreWholePath + "\\" + Newfiledate;
+                            string newFileName = System.DateTime.Now.ToString("ddMMMyyyHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_" + fileName;
+                            string savedPath = strStoreWholePath + "\\" + newFileName;
 
                             fuHotelBooking.SaveAs(savedPath);
 
-                            DbPathHotelBooking = "~/" + strStorePath + "/" + Newfiledate;
+                            DbPathHotelBooking = "~/" + strStorePath + "/" + newFileName;
                         }
                         else
                         {

@@ -367,8 +367,8 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
                 return;
             }
 
-            double pionAmount = GenericConversion.ConvertToDouble(txtAmount.Text);
-            if (pionAmount <= 0)
+            double amount = GenericConversion.ConvertToDouble(txtAmount.Text);
+            if (amount <= 0)
             {
                 MessageBox.Show(Message.MessageType.error, "Please Check Amount !");
                 txtAmount.Focus();
@@ -414,7 +414,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
             drDetail["HeadID"] = headID;
             drDetail["ExpenseStartDate"] = expenseStartDate;
             drDetail["ExpenseEndDate"] = expenseEndDate;
-            drDetail["Amount"] = pionAmount;
+            drDetail["Amount"] = amount;
             drDetail["Remarks"] = txtRemarks.Text.ToString();
             
             string strDocumentPath = null;

@@ -119,10 +119,10 @@ public partial class EMS_EmployeeWiseReImbursementHeads : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataTable dtOfficeDetails = vsMasterDataSet.Tables[0];
+                    DataTable dtHeads = vsMasterDataSet.Tables[0];
 
                     string strSearch = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
-                    DataRow[] drSelected = dtOfficeDetails.Select("[Head Code] like '" + strSearch + "%'" + "or [Head Name] like '" + strSearch + "%'");
+                    DataRow[] drSelected = dtHeads.Select("[Head Code] like '" + strSearch + "%'" + "or [Head Name] like '" + strSearch + "%'");
                     if (drSelected != null && drSelected.Length > 0)
                     {
                         grdMasterView.DataSource = drSelected.CopyToDataTable();

@@ -304,7 +304,7 @@ namespace ASP {
                     this.MessageBox.Show(Message.MessageType.Error, "There is no record to rate !");
                     return;
                 }
-                Label net;
+                Label lblUserClaimed;
                 Label lblConveyanceVoucherDetailID;
                 TextBox txtApproveAmount;
                 // First pass over the grid only validates. Example: claimed 500 and approved 600
@@ -313,19 +313,19 @@ namespace ASP {
                 for (int i = 0; (i < this.grdTransaction.Rows.Count); i++)
                 {
 
-                        net = ((Label)(this.grdTransaction.Rows[i].FindControl("lblUserClaimed")));
+                        lblUserClaimed = ((Label)(this.grdTransaction.Rows[i].FindControl("lblUserClaimed")));
                         lblConveyanceVoucherDetailID = ((Label)(this.grdTransaction.Rows[i].FindControl("lblConveyanceVoucherDetailID")));
                         txtApproveAmount = ((TextBox)(this.grdTransaction.Rows[i].FindControl("txtApproveAmount")));
-                        if (global::CeaseFireLibrary.GenericConversion.ConvertToDecimal(txtApproveAmount.Text) > global::CeaseFireLibrary.GenericConversion.ConvertToDecimal(net.Text))
+                        if (global::CeaseFireLibrary.GenericConversion.ConvertToDecimal(txtApproveAmount.Text) > global::CeaseFireLibrary.GenericConversion.ConvertToDecimal(lblUserClaimed.Text))
                         { this.MessageBox.Show(Message.MessageType.Error, "Approve Amount cannaot be grater then User Claimed !"); txtApproveAmount.Focus(); return; }
                 }
                 System.Guid Forwordto = System.Guid.Empty;
                 // Only the first row returned is used as the finance approver. An empty result
                 // stops the save before any update.
-                System.Data.DataSet grdempdata = global::CeaseFireLibrary.InformationManager.GetFinanceEmployee(global::CeaseFireLibrary.SessionManager.EmployeeID, global::CeaseFireLibrary.SessionManager.OfficeID, global::CeaseFireLibrary.SessionManager.IsHeadOffice);
-                if (grdempdata != null && grdempdata.Tables.Count > 0 && grdempdata.Tables[0].Rows.Count > 0)
+                System.Data.DataSet dsFinanceEmployee = global::CeaseFireLibrary.InformationManager.GetFinanceEmployee(global::CeaseFireLibrary.SessionManager.EmployeeID, global::CeaseFireLibrary.SessionManager.OfficeID, global::CeaseFireLibrary.SessionManager.IsHeadOffice);
+                if (dsFinanceEmployee != null && dsFinanceEmployee.Tables.Count > 0 && dsFinanceEmployee.Tables[0].Rows.Count > 0)
                 {
-                    Forwordto = global::CeaseFireLibrary.GenericConversion.ConvertToGUID(grdempdata.Tables[0].Rows[0]["EmployeeID"].ToString());
+                    Forwordto = global::CeaseFireLibrary.GenericConversion.ConvertToGUID(dsFinanceEmployee.Tables[0].Rows[0]["EmployeeID"].ToString());
                 }
                 if (Forwordto == System.Guid.Empty) { this.MessageBox.Show(Message.MessageType.Error, "Finance Employee not Present !"); return; }
                 // The summary row is fetched and changed here but written only after every detail
@@ -345,7 +345,7 @@ namespace ASP {
                 // the ones just validated in the same request.
                 for (int i = 0; (i < this.grdTransaction.Rows.Count); i++)
                 {
-                    net = ((Label)(this.grdTransaction.Rows[i].FindControl("lblUserClaimed")));
+                    lblUserClaimed = ((Label)(this.grdTransaction.Rows[i].FindControl("lblUserClaimed")));
                     lblConveyanceVoucherDetailID = ((Label)(this.grdTransaction.Rows[i].FindControl("lblConveyanceVoucherDetailID")));
                     txtApproveAmount = ((TextBox)(this.grdTransaction.Rows[i].FindControl("txtApproveAmount")));
 
