@@ -245,17 +245,16 @@ public partial class EMS_ApprovalTravellingVoucher : System.Web.UI.Page
             drM["IsFinanceApprove"] = false;
 
             ////Details
-            Label lblAmountt, lblTravellingVoucherDetailIDD; TextBox txtApproveAmountt;
             for (int i = 0; i < grdTransaction.Rows.Count; i++)
             {
-                lblAmountt = (Label)grdTransaction.Rows[i].FindControl("lblAmount");
-                lblTravellingVoucherDetailIDD = (Label)grdTransaction.Rows[i].FindControl("lblTravellingVoucherDetailID");
-                txtApproveAmountt = (TextBox)grdTransaction.Rows[i].FindControl("txtApproveAmount");
+                lblAmount = (Label)grdTransaction.Rows[i].FindControl("lblAmount");
+                lblTravellingVoucherDetailID = (Label)grdTransaction.Rows[i].FindControl("lblTravellingVoucherDetailID");
+                txtApproveAmount = (TextBox)grdTransaction.Rows[i].FindControl("txtApproveAmount");
 
-                DataRow drD = InformationManager.GetDataRow("EMS_TravellingVoucherDetail", "TravellingVoucherDetailID", lblTravellingVoucherDetailIDD.Text.ToString());
+                DataRow drD = InformationManager.GetDataRow("EMS_TravellingVoucherDetail", "TravellingVoucherDetailID", lblTravellingVoucherDetailID.Text.ToString());
 
                 drD["IsReportingApprove"] = true;
-                drD["ReportingApproveAmount"] = GenericConversion.ConvertToDecimal(txtApproveAmountt.Text);
+                drD["ReportingApproveAmount"] = GenericConversion.ConvertToDecimal(txtApproveAmount.Text);
                 drD["IsFinanceApprove"] = false;
 
                 TransactionManager.Update(drD, "EMS_TravellingVoucherDetail");

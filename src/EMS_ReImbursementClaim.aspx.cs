@@ -286,7 +286,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
 
             int monthid = CeaseFireLibrary.GenericConversion.ConvertToInt32(ddlMonth.SelectedValue);
 
-            if (monthid > CeaseFireLibrary.GenericConversion.ConvertToInt32(System.DateTime.Now.Month))
+            if (monthid > System.DateTime.Now.Month)
             {
                 MessageBox.Show(Message.MessageType.RedAltWarning, "Please check Month !");
                 ddlMonth.Focus();
@@ -294,7 +294,7 @@ public partial class EMS_ReImbursementClaim : System.Web.UI.Page
             }
 
             int yearid = CeaseFireLibrary.GenericConversion.ConvertToInt32(ddlYear.SelectedValue);
-            if (yearid < CeaseFireLibrary.GenericConversion.ConvertToInt32(System.DateTime.Now.Year))
+            if (yearid < System.DateTime.Now.Year)
             {
                 MessageBox.Show(Message.MessageType.RedAltWarning, "Please check Year. Only Current Year Allow !");
                 ddlYear.Focus();

@@ -407,8 +407,7 @@ public partial class EMS_TravellingVoucher : System.Web.UI.Page, System.Web.Sess
                 drMaster["IsReportingApprove"] = false;
             }
 
-            DataRow drDetail = null;
-            drDetail = TransactionManager.CreateDataRow("EMS_TravellingVoucherDetail");
+            DataRow drDetail = TransactionManager.CreateDataRow("EMS_TravellingVoucherDetail");
             drDetail["TravellingVoucherDetailID"] = Guid.NewGuid();
             drDetail["TravellingVoucherSummaryID"] = travellingVoucherSummmaryID;
             drDetail["HeadID"] = headID;

@@ -450,8 +450,7 @@ namespace ASP {
             try {
                 try {
                     System.Web.UI.WebControls.LinkButton lnkButton = (sender as System.Web.UI.WebControls.LinkButton);
-                    System.Guid tmpMasterID = global::CeaseFireLibrary.GenericConversion.ConvertToGUID(lnkButton.CommandArgument);
-                    this.FillConveyanceVoucherGridView(tmpMasterID);
+                    this.FillConveyanceVoucherGridView(global::CeaseFireLibrary.GenericConversion.ConvertToGUID(lnkButton.CommandArgument));
                     this.Card(false);
                 }
                 catch (System.Exception ex) {
