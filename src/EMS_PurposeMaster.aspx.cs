@@ -424,7 +424,7 @@ public partial class EMS_PurposeMaster : System.Web.UI.Page
     #region TextChanged Events
     /// <summary>
     /// Exports the filtered or full purpose list with a leading 1-based SL# column. Errors are
-    /// ignored.
+    /// shown.
     /// </summary>
     protected void lnkExport_Click(object sender, EventArgs e)
     {

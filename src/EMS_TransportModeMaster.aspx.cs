@@ -617,7 +617,7 @@ public partial class EMS_TransportModeMaster : System.Web.UI.Page
     #region TextChanged Events
     /// <summary>
     /// Exports the rows currently matched by the search, or all rows, with a leading 1-based serial
-    /// column. Any error is silently ignored.
+    /// column. Any error is shown.
     /// </summary>
     protected void lnkExport_Click(object sender, EventArgs e)
     {

@@ -461,8 +461,8 @@ public partial class EMS_TravelDesk : System.Web.UI.Page
     }
 
     /// <summary>
-    /// The new page index is applied only when vsMasterDataSet is non-null, and the grid is not
-    /// rebound here.
+    /// The new page index is applied only when vsDataSet is non-null; FillMasterGridView then reads
+    /// the list again and rebinds the grid.
     /// </summary>
     protected void grdMasterView_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
